@@ -449,13 +449,13 @@ public class AnimalPartySceneManager : NetworkListener
     }
 
     /// <summary>
-    /// Reverses the ring offset from SetRunning. With the animal ring at 9 and pointer 20, (9 - 20
-    /// + 24) % 24 = 13.
+    /// Reverses the ring offset from SetRunning. With the animal ring at 9 and pointer 20, (9 + 20)
+    /// % 24 = 5.
     /// </summary>
     public AnimalPartyAnimalItem GetCurrAnimal(int _point_index)
     {
         int _animal_index = CountAnimalIndex();
-        int _res_index = (_animal_index - _point_index + m_AnimalList.Count) % m_AnimalList.Count;
+        int _res_index = (_animal_index + _point_index) % m_AnimalList.Count;
         return m_AnimalList[_res_index];
     }
 

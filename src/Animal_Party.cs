@@ -30,7 +30,13 @@ public class AnimalPartyCode
     {
         Red,
         Green,
-        Yellow
+        Yellow,
+        WHITE
+    }
+
+    public enum Animal_Animation
+    {
+        Normal, Running, Show
     }
 
     public enum Result
@@ -83,6 +89,12 @@ public class AnimalPartyCode
     public static string CURR_CURVE_VALUE = "CurrCurveValue";
     public static string PRIZE_ZHX = "PrizeZHX";
     public static string CAI_JIN = "CAI_JIN";
+
+    public static int Special_Voice_Start = 26;
+    public static long Win_100K = 100000;
+    public static long Win_200K = 200000;
+    public static long Win_500K = 500000;
+    public static long Win_1000K = 1000000;
 
     public static string VIRTUAL_BET_LION = "VirtulBetLion";
     public static string VIRTUAL_BET_PANDA = "VirtulBetPanda";

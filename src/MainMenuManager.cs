@@ -110,6 +110,14 @@ public class MainMenuManager : NetworkListener
             UIViewportManager.Instance.CreateChildViewport<LoginBox>(m_LoginBox);
         }
     }
+    void OnEnable()
+    {
+        SmartFoxConnection.AddEventListener(SFSEvent.ROOM_JOIN_ERROR, OnJoinRoomError);
+    }
+    void OnDisable()
+    {
+        SmartFoxConnection.RemoveEventListener(SFSEvent.ROOM_JOIN_ERROR, OnJoinRoomError);
+    }
     void OnJoinRoomError(BaseEvent evt)
     {
         // Retries the lobby join every 5 seconds for as long as joining fails.
@@ -134,8 +142,8 @@ public class MainMenuManager : NetworkListener
     }
     void ExitGameYes()
     {
-        // Resets the flag before quitting so this quit is not cancelled again.
-        t_create_exit_box = false;
+        // Sets the flag before quitting so this quit is not cancelled again.
+        t_create_exit_box = true;
         SmartFoxConnection.NotifExit();
         Application.Quit();
     }

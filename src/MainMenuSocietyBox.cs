@@ -98,8 +98,8 @@ public class MainMenuSocietyBox : UIViewportItem
                 {
                     ISFSObject ts = leader.GetSFSObject(i);
                     // The player's guild is found by exact name match; if no entry matches, no
-                    // page opens.
-                    if (ts.GetUtfString("Name") == groupname)
+                    // page opens. Only the first match opens it: the list page's replies come here too.
+                    if (ts.GetUtfString("Name") == groupname && SelfSociety.Size() == 0)
                     {
                         SelfSociety = ts;
                         OnSelectPage(0);

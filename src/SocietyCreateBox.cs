@@ -39,6 +39,7 @@ public class SocietyCreateBox : UIViewportItem
         m_ButtonCreate.isEnabled = false;
         ISFSObject _SendObj = SFSObject.NewInstance();
         _SendObj.PutUtfString("Name", m_InputName.value);
+        SendToGlobal(RequestCode.SOCIETY_CREATE, _SendObj);
     }
     protected override void OnExtensionResponse(BaseEvent evt)
     {

@@ -57,6 +57,7 @@ public class SocietyInfoBox : UIViewportItem
 		
 		ISFSObject  data = SFSObject.NewInstance();
 		data.PutUtfString("Name", m_SocietyData.GetUtfString("Name"));
+		SendToGlobal(RequestCode.SOCIETY_JOIN, data);
 	}
 	
 	protected override void  OnExtensionResponse(BaseEvent evt)

@@ -200,7 +200,7 @@ public class UIViewportManager : MonoBehaviour
 	{
 	}
 
-	public MessageBox1 MessageBox (string _info, EventDelegate _ok)
+	public MessageBox1 MessageBox (string _info, EventDelegate _ok = null)
 	{
 		MessageBox1 box = CreateChildViewport<MessageBox1> (messageBox1);
 		box.SetInfo (_info, _ok);

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+namespace Tests
+{
+	// The Install job: connect, check the version, go on to the Main Menu.
+	public class InstallTests
+	{
+		[Fact]
+		public void SameVersionLoadsMainMenu ()
+		{
+			using (Harness game = new Harness ())
+			{
+				Assert.True (game.WaitForScene ("Main Menu"), game.Output);
+				Assert.True (SmartFoxConnection.Instance.IsConnected);
+				Assert.Contains ("当前版本:1.0.0.0", game.Output);
+				// from.txt (written on the first run) names the registration source.
+				Assert.Equal ("百度广告", RegiestBox.m_RegiestSource);
+			}
+		}
+
+		[Fact]
+		public void NewerVersionStopsAtInstall ()
+		{
+			using (Harness game = new Harness (o => o.VersionCode = "1.0.0.1"))
+			{
+				Assert.True (game.WaitFor (() => game.Output.Contains ("当前版本:1.0.0.1")), game.Output);
+				game.Command ("wait 1");
+				Assert.Equal ("Install", Player.CurrentScene);
+				// The update box is offered on Windows and mobiles; this player (LinuxPlayer) waits for the update.
+				Assert.Contains ("系统维护中,请等待系统更新...", game.Show ("LabelInfo"));
+				Assert.False (game.Exists ("MessageBox2"));
+			}
+		}
+
+		[Fact]
+		public void MaintenanceShowsTheBoxThenQuits ()
+		{
+			using (Harness game = new Harness (o => o.VersionState = 2))
+			{
+				Assert.True (game.WaitFor (() => game.Exists ("MessageBox1/LabelInfo")), game.Show ());
+				Assert.Contains ("系统维护中,开机时间请留意官方网站公告", game.Show ("MessageBox1"));
+				game.Command ("click MessageBox1/ButtonOK");
+				Assert.True (Player.HasQuit);
+				Assert.Equal ("Install", Player.CurrentScene);
+			}
+		}
+	}
+}

@@ -69,10 +69,35 @@ namespace Tests
 			return ok;
 		}
 
-		// True while an active object answers to path.
+		// True while an active object answers to path (Find falls back to inactive ones).
 		public bool Exists (string path)
 		{
-			return Player.Find (path) != null;
+			return Active (path);
+		}
+
+		public static bool Active (string path)
+		{
+			GameObject go = Player.Find (path);
+			return go != null && go.activeInHierarchy;
+		}
+
+		// The text of the label (or the input's value) at path; null when nothing answers to it.
+		public static string Text (string path)
+		{
+			GameObject go = Player.Find (path);
+			if (go == null)
+			{
+				return null;
+			}
+			UILabel label = go.GetComponent<UILabel> ();
+			return label != null ? label.text : go.GetComponent<UIInput> ().value;
+		}
+
+		// The text of the newest message box, once one shows.
+		public static string Message (Harness h)
+		{
+			Assert.True (h.WaitFor (() => Active ("MessageBox1/LabelInfo")), "no message box:\n" + h.Show ());
+			return Text ("MessageBox1/LabelInfo");
 		}
 
 		// A new account name (letters and digits, at least 6).

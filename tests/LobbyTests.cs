@@ -4,32 +4,13 @@ using Sfs2X.Entities.Data;
 using Sfs2X.Requests;
 using UnityEngine;
 
+using static Tests.Harness;
+
 namespace Tests
 {
 	// The Main Menu's player jobs (issue 7), each through the example's scenes and the in-process server.
 	public class LobbyTests
 	{
-		static string Text (string path)
-		{
-			GameObject go = Player.Find (path);
-			Assert.True (go != null, "no " + path + ":\n" + Player.Show ());
-			UILabel label = go.GetComponent<UILabel> ();
-			return label != null ? label.text : go.GetComponent<UIInput> ().value;
-		}
-
-		static bool Active (string path)
-		{
-			GameObject go = Player.Find (path);
-			return go != null && go.activeInHierarchy;
-		}
-
-		// The text of the newest message box, once one shows.
-		static string Message (Harness h)
-		{
-			Assert.True (h.WaitFor (() => h.Exists ("MessageBox1/LabelInfo")), "no message box:\n" + h.Show ());
-			return Text ("MessageBox1/LabelInfo");
-		}
-
 		static void Ok (Harness h)
 		{
 			h.Command ("click MessageBox1/ButtonOK");
@@ -178,7 +159,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TestGoldIsAddedAndShown ()
+		public void TestGoldIsAddedAndActive ()
 		{
 			using (Harness h = new Harness ())
 			{

@@ -1,36 +1,16 @@
 using System;
 using UnityEngine;
 
+using static Tests.Harness;
+
 namespace Tests
 {
 	// The guild jobs (issue 8), each through the example's scenes and the in-process server.
 	public class SocietyTests
 	{
-		static string Text (string path)
-		{
-			GameObject go = Player.Find (path);
-			Assert.True (go != null, "no " + path + ":\n" + Player.Show ());
-			UILabel label = go.GetComponent<UILabel> ();
-			return label != null ? label.text : go.GetComponent<UIInput> ().value;
-		}
-
-		// True while path is an active object (Find falls back to inactive ones).
-		static bool Shown (string path)
-		{
-			GameObject go = Player.Find (path);
-			return go != null && go.activeInHierarchy;
-		}
-
 		static bool Enabled (string path)
 		{
 			return Player.Find (path).GetComponent<UIButton> ().isEnabled;
-		}
-
-		// The text of the newest message box, once one shows.
-		static string Message (Harness h)
-		{
-			Assert.True (h.WaitFor (() => Shown ("MessageBox1/LabelInfo")), "no message box:\n" + h.Show ());
-			return Text ("MessageBox1/LabelInfo");
 		}
 
 		// Confirms the message box and returns its text.
@@ -70,7 +50,7 @@ namespace Tests
 			h.Command ("click ButtonSociety");
 			if (a.Society != "无")
 			{
-				Assert.True (h.WaitFor (() => Shown ("SocietyInfoPage/LabelName")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyInfoPage/LabelName")), h.Show ());
 			}
 		}
 
@@ -83,7 +63,7 @@ namespace Tests
 		static void Page (Harness h, string toggle, string page, string label)
 		{
 			h.Command ("click " + toggle);
-			Assert.True (h.WaitFor (() => Shown (page + "/LabelPage") && Text (page + "/LabelPage") == label), h.Show ());
+			Assert.True (h.WaitFor (() => Active (page + "/LabelPage") && Text (page + "/LabelPage") == label), h.Show ());
 		}
 
 		[Fact]
@@ -98,12 +78,12 @@ namespace Tests
 				Assert.Equal ("12345", Text ("SocietyInfoPage/LabelGold"));
 				Assert.Equal ("龙之公会的公告", Text ("SocietyInfoPage/LabelInfo"));
 				Page (h, "TogglePageList", "SocietyListPage", "1/1");
-				Assert.False (Shown ("SocietyInfoPage"));
+				Assert.False (Active ("SocietyInfoPage"));
 				Page (h, "TogglePageMember", "SocietyMemberPage", "1/1");
-				Assert.False (Shown ("SocietyListPage"));
+				Assert.False (Active ("SocietyListPage"));
 				Page (h, "TogglePageMessage", "SocietyMessagePage", "1/1");
 				h.Command ("click TogglePageInfo");
-				Assert.True (Shown ("SocietyInfoPage") && !Shown ("SocietyMessagePage"), h.Show ());
+				Assert.True (Active ("SocietyInfoPage") && !Active ("SocietyMessagePage"), h.Show ());
 			}
 		}
 
@@ -135,7 +115,7 @@ namespace Tests
 				GameServer.Guild g = Guild (h, "龙之公会");
 				GameServer.Account a = Stored (h, "新人");
 				Open (h, a);
-				Assert.True (h.WaitFor (() => Shown ("SocietyJoinBox")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyJoinBox")), h.Show ());
 				h.Command ("type SocietyJoinBox/InputAccount x");
 				h.Command ("click SocietyJoinBox/ButtonJoin");
 				Assert.Equal ("推荐人帐号长度输入有误.", Ok (h));
@@ -145,10 +125,10 @@ namespace Tests
 				h.Command ("type SocietyJoinBox/InputAccount " + Captain (h, g).AccountName);
 				h.Command ("click SocietyJoinBox/ButtonJoin");
 				Assert.Equal ("您已成功加入公会[龙之公会]。", Ok (h));
-				Assert.False (Shown ("SocietyJoinBox"));
+				Assert.False (Active ("SocietyJoinBox"));
 				Assert.Equal ("龙之公会", a.Society);
 				h.Command ("click ButtonSociety");
-				Assert.True (h.WaitFor (() => Shown ("SocietyInfoPage/LabelName")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyInfoPage/LabelName")), h.Show ());
 			}
 		}
 
@@ -191,13 +171,13 @@ namespace Tests
 				h.Command ("type SocietyCreateBox/InputName 凤凰之公会");
 				h.Command ("click SocietyCreateBox/ButtonCreate");
 				Assert.Equal ("公会[凤凰之公会]创建成功,您是会长。", Ok (h));
-				Assert.False (Shown ("SocietyCreateBox"));
+				Assert.False (Active ("SocietyCreateBox"));
 				GameServer.Guild g = h.Server.FindGuild ("凤凰之公会");
 				Assert.Equal (a.ID, g.CaptainID);
 				Assert.Equal ("凤凰之公会", a.Society);
 				h.Command ("click SocietyJoinBox/ButtonClose");
 				h.Command ("click ButtonSociety");
-				Assert.True (h.WaitFor (() => Shown ("SocietyInfoPage/LabelName") && Text ("SocietyInfoPage/LabelCaptain") == "新人"), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyInfoPage/LabelName") && Text ("SocietyInfoPage/LabelCaptain") == "新人"), h.Show ());
 			}
 		}
 
@@ -268,10 +248,10 @@ namespace Tests
 				Assert.Equal ("********", Text ("SocietyMemeberInfoBox/LabelQQ"));
 				Assert.False (Enabled ("SocietyMemeberInfoBox/ButtonSetQQ"));
 				h.Command ("click SocietyMemeberInfoBox/ButtonSetQQ");
-				Assert.False (Shown ("SocietyUpdateQQBox"));
+				Assert.False (Active ("SocietyUpdateQQBox"));
 				h.Command ("click SocietyMemeberInfoBox/ButtonSubsidize");
 				Assert.Equal ("权限不足，只有会长才可以进行操作!", Ok (h));
-				Assert.False (Shown ("SocietySubsidizeBox"));
+				Assert.False (Active ("SocietySubsidizeBox"));
 			}
 		}
 
@@ -285,7 +265,7 @@ namespace Tests
 				h.Command ("click TogglePageMember");
 				h.Command ("type SocietyMemberPage/InputNickname 成员");
 				h.Command ("click SocietyMemberPage/ButtonQuery");
-				Assert.True (h.WaitFor (() => Shown ("SocietyMemberItem")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyMemberItem")), h.Show ());
 				h.Command ("click SocietyMemberItem");
 				Assert.Equal ("********", Text ("SocietyMemeberInfoBox/LabelQQ"));
 				h.Command ("click SocietyMemeberInfoBox/ButtonSetQQ");
@@ -294,7 +274,7 @@ namespace Tests
 				h.Command ("type SocietyUpdateQQBox/InputQQ 13800001111");
 				h.Command ("click SocietyUpdateQQBox/ButtonOK");
 				Assert.Equal ("资料修改成功。", Ok (h));
-				Assert.False (Shown ("SocietyUpdateQQBox"));
+				Assert.False (Active ("SocietyUpdateQQBox"));
 				Assert.Equal ("13800001111", a.QQ);
 				Assert.Equal ("13800001111", SmartFoxConnection.Instance.SelfData.GetUtfString ("QQ"));
 			}
@@ -310,7 +290,7 @@ namespace Tests
 				GameServer.Account c = Captain (h, g);
 				Open (h, c);
 				h.Command ("click TogglePageMember");
-				Assert.True (h.WaitFor (() => Shown ("SocietyMemberItem") && Text ("SocietyMemberItem/LabelName") == "成员"), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyMemberItem") && Text ("SocietyMemberItem/LabelName") == "成员"), h.Show ());
 				h.Command ("click SocietyMemberItem");
 				h.Command ("click SocietyMemeberInfoBox/ButtonSubsidize");
 				Assert.Equal ("成员", Text ("SocietySubsidizeBox/LabelName"));
@@ -325,7 +305,7 @@ namespace Tests
 				h.Command ("type SocietySubsidizeBox/InputPassword2 654321");
 				h.Command ("click SocietySubsidizeBox/ButtonOK");
 				Assert.Equal ("二级密码错误。", Ok (h));
-				Assert.False (Shown ("SocietySubsidizeBox"));
+				Assert.False (Active ("SocietySubsidizeBox"));
 				h.Command ("click SocietyMemeberInfoBox/ButtonSubsidize");
 				h.Command ("type SocietySubsidizeBox/InputGold 20000");
 				h.Command ("type SocietySubsidizeBox/InputPassword2 123456");
@@ -399,7 +379,7 @@ namespace Tests
 				h.Command ("type SocietyUpdateInfoBox/InputInfo " + info);
 				h.Command ("click SocietyUpdateInfoBox/ButtonOK");
 				Assert.Equal ("公会公告修改成功。", Ok (h));
-				Assert.False (Shown ("SocietyUpdateInfoBox"));
+				Assert.False (Active ("SocietyUpdateInfoBox"));
 				Assert.Equal (info, g.Info);
 				h.Command ("click TogglePageList");
 				h.Command ("click TogglePageInfo");
@@ -423,7 +403,7 @@ namespace Tests
 				h.Command ("type SocietyPassword2Box/InputNew2 abcdef");
 				h.Command ("click SocietyPassword2Box/ButtonOK");
 				Assert.Equal ("二级密码修改成功。", Ok (h));
-				Assert.False (Shown ("SocietyPassword2Box"));
+				Assert.False (Active ("SocietyPassword2Box"));
 				Assert.Equal ("abcdef", a.Password2);
 				Assert.Equal ("123456", a.Password);
 			}
@@ -462,7 +442,7 @@ namespace Tests
 				h.Command ("type SocietyDonationBox/InputPassword2 123456");
 				h.Command ("click SocietyDonationBox/ButtonOK");
 				Assert.Equal ("成功向公会捐献10000金币。", Ok (h));
-				Assert.False (Shown ("SocietyDonationBox"));
+				Assert.False (Active ("SocietyDonationBox"));
 				Assert.Equal (40000, a.Gold);
 				Assert.Equal (11000, g.Gold);
 				Assert.Single (a.Mailbox);

@@ -165,7 +165,9 @@ namespace UnityEngine
 			float now = Time.time;
 			foreach (var kv in s_DestroyQueue.ToArray())
 				if (kv.Value <= now) { s_DestroyQueue.Remove(kv); DestroyNow(kv.Key); }
-			if (s_PendingScene != null)
+			// An async load takes ten frames, its progress going up a tenth each.
+			if (s_PendingOp != null && s_PendingOp.progress < 0.9f) s_PendingOp.progress += 0.1f;
+			else if (s_PendingScene != null)
 			{
 				string name = s_PendingScene;
 				AsyncOperation op = s_PendingOp;

@@ -104,7 +104,8 @@ namespace UnityEngine
 			while (!s_Quit)
 			{
 				if (current == null && lines.TryTake(out string line)) current = Execute(line, false);
-				if (current != null && !current.MoveNext()) { current = null; continue; }
+				// a finished command still lets one frame run, so the next one sees its effect
+				if (current != null && !current.MoveNext()) current = null;
 				if (current == null && lines.IsCompleted)
 				{
 					SendQuit();

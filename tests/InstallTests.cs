@@ -33,6 +33,20 @@ namespace Tests
 		}
 
 		[Fact]
+		public void NewerVersionOffersTheUpdateOnWindows ()
+		{
+			using (Harness game = new Harness (o => o.VersionCode = "1.0.0.1"))
+			{
+				Application.platform = RuntimePlatform.WindowsPlayer;
+				Assert.True (game.WaitFor (() => game.Exists ("MessageBox2/LabelInfo")), game.Show ());
+				Assert.Contains ("发现最新版本1.0.0.1,是否现在更新程序!", game.Show ("MessageBox2"));
+				game.Command ("click MessageBox2/ButtonOK");
+				Assert.Contains ("OpenURL: http://127.0.0.1/download/", game.Output);
+				Assert.True (Player.HasQuit);
+			}
+		}
+
+		[Fact]
 		public void MaintenanceShowsTheBoxThenQuits ()
 		{
 			using (Harness game = new Harness (o => o.VersionState = 2))

@@ -15,7 +15,8 @@ namespace UnityEngine
 		public static bool runInBackground { get; set; }
 		public static bool isPlaying { get { return true; } }
 		public static bool isMobilePlatform { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+		// LinuxPlayer; a test may act as another build's player.
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory.TrimEnd('/', '\\'), "Data"); } }
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }

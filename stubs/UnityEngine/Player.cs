@@ -51,6 +51,7 @@ namespace UnityEngine
 			s_HeldButton = -1;
 			Application.s_LoadedLevelName = "";
 			Application.s_CancelQuit = false;
+			Application.platform = RuntimePlatform.LinuxPlayer;
 			Application.targetFrameRate = 60;
 			Input.Reset();
 			Time.Reset();

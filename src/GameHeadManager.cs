@@ -31,9 +31,6 @@ public class GameHeadManager : MonoBehaviour
 	/// </summary>
 	public void SetHead(UITexture _texture, string _sex)
 	{
-		if (_texture != null)
-		{
-			_texture.mainTexture = _sex == "男" ? m_HeadMan : m_HeadWoman;
-		}
+		_texture.mainTexture = _sex == "男" ? m_HeadMan : m_HeadWoman;
 	}
 }

@@ -51,10 +51,6 @@ public class GameLevelOperation
 	/// </summary>
 	public long FullExp(int _level)
 	{
-		if (_level < 1)
-		{
-			_level = 1;
-		}
-		return m_LevelExp[System.Math.Min(_level, m_LevelExp.Length) - 1];
+		return m_LevelExp[_level - 1];
 	}
 }

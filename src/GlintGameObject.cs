@@ -13,7 +13,7 @@ public class GlintGameObject : MonoBehaviour
 
 	void Start()
 	{
-		InvokeRepeating("Glint", 0f, 1f / Mathf.Max(m_FPS, 0.01f));
+		InvokeRepeating("Glint", 0f, 1f / m_FPS);
 		Invoke("StopGlint", m_OnStop);
 	}
 

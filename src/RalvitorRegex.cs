@@ -12,6 +12,6 @@ public class RalvitorRegex
 	/// </summary>
 	public static bool IsIPv4(string _value)
 	{
-		return _value != null && m_IPv4.IsMatch(_value.Trim());
+		return _value != null && m_IPv4.IsMatch(_value);
 	}
 }

@@ -170,10 +170,6 @@ public class SmartFoxConnection : NetworkListener
 	{
 		string cmd = (string)evt.Params[ParamKey.COMMAND];
 		ISFSObject param = (ISFSObject)evt.Params[ParamKey.PARAMS];
-		if (param == null)
-		{
-			return;
-		}
 		if (param.ContainsKey(ParamKey.USER_DATA) && (cmd == RequestCode.GAME_CLIENT_LOGIN || cmd == RequestCode.GAME_CLIENT_REGIEST || param.ContainsKey(ParamKey.SELF_DATA_CHANGE)))
 		{
 			m_SelfData = param.GetSFSObject(ParamKey.USER_DATA);

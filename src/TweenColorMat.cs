@@ -11,10 +11,7 @@ public class TweenColorMat : UITweener
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		if (m_Material != null)
-		{
-			m_Material.color = from * (1f - factor) + to * factor;
-		}
+		m_Material.color = from * (1f - factor) + to * factor;
 	}
 
 	static public TweenColorMat Begin(GameObject go, float duration, Color color, Material material)

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Play;
+using Sfs2X.Entities.Data;
 using UnityEngine;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
@@ -70,11 +71,6 @@ namespace Tests
 		}
 
 		// True while an active object answers to path (Find falls back to inactive ones).
-		public bool Exists (string path)
-		{
-			return Active (path);
-		}
-
 		public static bool Active (string path)
 		{
 			GameObject go = Player.Find (path);
@@ -93,11 +89,52 @@ namespace Tests
 			return label != null ? label.text : go.GetComponent<UIInput> ().value;
 		}
 
+		public static T Get<T> (string path) where T : Component
+		{
+			return Player.Find (path).GetComponent<T> ();
+		}
+
+		public static bool Enabled (string path)
+		{
+			return Get<UIButton> (path).isEnabled;
+		}
+
 		// The text of the newest message box, once one shows.
 		public static string Message (Harness h)
 		{
 			Assert.True (h.WaitFor (() => Active ("MessageBox1/LabelInfo")), "no message box:\n" + h.Show ());
 			return Text ("MessageBox1/LabelInfo");
+		}
+
+		// Confirms the message box and returns its text.
+		public static string Ok (Harness h)
+		{
+			string text = Message (h);
+			h.Command ("click MessageBox1/ButtonOK");
+			h.Command ("wait 0.1");
+			return text;
+		}
+
+		// A player in the server's store (password and second password 123456), member of guild when given.
+		public static GameServer.Account Stored (Harness h, string nickname = "老玩家", GameServer.Guild guild = null, double gold = 5000)
+		{
+			GameServer.Account a = h.Server.AddAccount (NewAccount (), nickname, "123456");
+			a.Gold = gold;
+			if (guild != null)
+			{
+				a.Society = guild.Name;
+			}
+			return a;
+		}
+
+		// Request parameters wrapped as NetworkListener sends them, with the given check code.
+		public static ISFSObject Wrap (ISFSObject data, int code)
+		{
+			ISFSObject wrapped = SFSObject.NewInstance ();
+			wrapped.PutInt (ParamKey.COMMAND_FROM, 0);
+			wrapped.PutByteArray (ParamKey.COMMAND_DATA, data.ToBinary ());
+			wrapped.PutInt (ParamKey.COMMAND_CODE, code);
+			return wrapped;
 		}
 
 		// A new account name (letters and digits, at least 6).
@@ -110,7 +147,7 @@ namespace Tests
 		public void ToLoginBox ()
 		{
 			Assert.True (WaitForScene ("Main Menu"), "Main Menu did not load:\n" + Output);
-			Assert.True (WaitFor (() => Exists ("LoginBox")), "no login box:\n" + Show ());
+			Assert.True (WaitFor (() => Active ("LoginBox")), "no login box:\n" + Show ());
 		}
 
 		// Registers a fresh account through the register box (logged in on success); returns it.
@@ -124,8 +161,7 @@ namespace Tests
 			Command ("type RegiestBox/InputPassword1 " + password);
 			Command ("type RegiestBox/InputPassword2 " + password);
 			Command ("click RegiestBox/ButtonOK");
-			Assert.True (WaitFor (LoggedIn), "registration failed:\n" + Show ());
-			Command ("wait 1.5");
+			LoggedInNow ();
 			return account;
 		}
 
@@ -136,7 +172,13 @@ namespace Tests
 			Command ("type LoginBox/InputAccount " + account);
 			Command ("type LoginBox/InputPassword " + password);
 			Command ("click LoginBox/ButtonLogin");
-			Assert.True (WaitFor (LoggedIn), "login failed:\n" + Show ());
+			LoggedInNow ();
+		}
+
+		void LoggedInNow ()
+		{
+			Assert.True (WaitFor (LoggedIn), "not logged in:\n" + Show ());
+			// The rooms' variables and other replies after the login come later; the tests rely on them.
 			Command ("wait 1.5");
 		}
 

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+using static Tests.Harness;
+
 namespace Tests
 {
 	// The Install job: connect, check the version, go on to the Main Menu.
@@ -28,7 +30,7 @@ namespace Tests
 				Assert.Equal ("Install", Player.CurrentScene);
 				// The update box is offered on Windows and mobiles; this player (LinuxPlayer) waits for the update.
 				Assert.Contains ("系统维护中,请等待系统更新...", game.Show ("LabelInfo"));
-				Assert.False (game.Exists ("MessageBox2"));
+				Assert.False (Active ("MessageBox2"));
 			}
 		}
 
@@ -38,7 +40,7 @@ namespace Tests
 			using (Harness game = new Harness (o => o.VersionCode = "1.0.0.1"))
 			{
 				Application.platform = RuntimePlatform.WindowsPlayer;
-				Assert.True (game.WaitFor (() => game.Exists ("MessageBox2/LabelInfo")), game.Show ());
+				Assert.True (game.WaitFor (() => Active ("MessageBox2/LabelInfo")), game.Show ());
 				Assert.Contains ("发现最新版本1.0.0.1,是否现在更新程序!", game.Show ("MessageBox2"));
 				game.Command ("click MessageBox2/ButtonOK");
 				Assert.Contains ("OpenURL: http://127.0.0.1/download/", game.Output);
@@ -51,7 +53,7 @@ namespace Tests
 		{
 			using (Harness game = new Harness (o => o.VersionState = 2))
 			{
-				Assert.True (game.WaitFor (() => game.Exists ("MessageBox1/LabelInfo")), game.Show ());
+				Assert.True (game.WaitFor (() => Active ("MessageBox1/LabelInfo")), game.Show ());
 				Assert.Contains ("系统维护中,开机时间请留意官方网站公告", game.Show ("MessageBox1"));
 				game.Command ("click MessageBox1/ButtonOK");
 				Assert.True (Player.HasQuit);

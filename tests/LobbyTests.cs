@@ -11,20 +11,6 @@ namespace Tests
 	// The Main Menu's player jobs (issue 7), each through the example's scenes and the in-process server.
 	public class LobbyTests
 	{
-		static void Ok (Harness h)
-		{
-			h.Command ("click MessageBox1/ButtonOK");
-			h.Command ("wait 0.1");
-		}
-
-		// A player in the server's store (ready to log in through the box).
-		static GameServer.Account Stored (Harness h, string nickname = "老玩家")
-		{
-			GameServer.Account a = h.Server.AddAccount (Harness.NewAccount (), nickname, "123456");
-			a.Gold = 5000;
-			return a;
-		}
-
 		[Fact]
 		public void LobbyJoinOpensLoginAndInfoShowsThePlayer ()
 		{
@@ -40,11 +26,9 @@ namespace Tests
 				Assert.True (h.WaitFor (() => Text ("PlayerInfo/LabelNickname") == "小红"), h.Show ());
 				Assert.Equal ("5000", Text ("PlayerInfo/LabelGold"));
 				Assert.Equal ("300", Text ("PlayerInfo/LabelGoldTest"));
-				Assert.Equal ("头像-女", Player.Find ("PlayerInfo/SpriteHead").GetComponent<UISprite> ().spriteName);
-				GameLevelOperation lv = GameLevelOperation.Instance;
-				int level = lv.GetLevel (1234);
-				Assert.Equal (level.ToString (), Text ("PlayerInfo/LabelLevel"));
-				Assert.Equal (lv.HaveExp (1234) + "/" + lv.FullExp (level), Text ("PlayerInfo/LabelExp"));
+				Assert.Equal ("头像-女", Get<UISprite> ("PlayerInfo/SpriteHead").spriteName);
+				Assert.Equal ("2", Text ("PlayerInfo/LabelLevel"));
+				Assert.Equal ("234/2000", Text ("PlayerInfo/LabelExp"));
 			}
 		}
 
@@ -56,16 +40,14 @@ namespace Tests
 				GameServer.Account a = Stored (h);
 				h.ToLoginBox ();
 				h.Command ("click LoginBox/ButtonLogin");
-				Assert.Equal ("请输入完整的帐号和密码.", Message (h));
-				Ok (h);
+				Assert.Equal ("请输入完整的帐号和密码.", Ok (h));
 				h.Command ("type LoginBox/InputAccount " + a.AccountName);
 				h.Command ("type LoginBox/InputPassword 654321");
 				h.Command ("click LoginBox/ButtonLogin");
-				Assert.Equal ("密码错误,请重新输入。", Message (h));
-				Ok (h);
+				Assert.Equal ("密码错误,请重新输入。", Ok (h));
 				h.Command ("click LoginBox/ToggleKeep");
 				h.Login (a.AccountName);
-				Assert.True (h.WaitFor (() => !h.Exists ("LoginBox")), h.Show ());
+				Assert.True (h.WaitFor (() => !Active ("LoginBox")), h.Show ());
 				Assert.Equal ("123456", PlayerPrefs.GetString ("Password"));
 				Assert.Equal (a.AccountName, PlayerPrefs.GetString ("Account"));
 			}
@@ -94,10 +76,9 @@ namespace Tests
 					h.Command ("type RegiestBox/InputPassword1 " + c [2]);
 					h.Command ("type RegiestBox/InputPassword2 " + c [3]);
 					h.Command ("click RegiestBox/ButtonOK");
-					Assert.Equal (c [4], Message (h));
-					Ok (h);
+					Assert.Equal (c [4], Ok (h));
 				}
-				Assert.False (Harness.LoggedIn ());
+				Assert.False (LoggedIn ());
 				h.Command ("click RegiestBox/ButtonBack");
 				string account = h.Register ("新人");
 				GameServer.Account a = h.Server.FindAccount (account);
@@ -105,7 +86,7 @@ namespace Tests
 				Assert.Equal ("123456", a.Password2);
 				Assert.Equal ("无", a.Society);
 				Assert.Equal (RegiestBox.m_RegiestSource, a.Source);
-				Assert.True (h.WaitFor (() => !h.Exists ("LoginBox") && !h.Exists ("RegiestBox")), h.Show ());
+				Assert.True (h.WaitFor (() => !Active ("LoginBox") && !Active ("RegiestBox")), h.Show ());
 				Assert.Equal ("新人", Text ("PlayerInfo/LabelNickname"));
 			}
 		}
@@ -115,17 +96,16 @@ namespace Tests
 		{
 			using (Harness h = new Harness ())
 			{
-				string account = Harness.NewAccount ();
+				string account = NewAccount ();
 				h.Server.AddAccount (account, account, "123456");
 				h.Login (account);
-				Assert.True (h.WaitFor (() => h.Exists ("CreateNameBox")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("CreateNameBox")), h.Show ());
 				h.Command ("type CreateNameBox/InputName 大");
 				h.Command ("click CreateNameBox/ButtonOK");
-				Assert.Equal ("新昵称长度有误，至少需要2个字符。", Message (h));
-				Ok (h);
+				Assert.Equal ("新昵称长度有误，至少需要2个字符。", Ok (h));
 				h.Command ("type CreateNameBox/InputName 大英雄");
 				h.Command ("click CreateNameBox/ButtonOK");
-				Assert.True (h.WaitFor (() => !h.Exists ("CreateNameBox") && Text ("PlayerInfo/LabelNickname") == "大英雄"), h.Show ());
+				Assert.True (h.WaitFor (() => !Active ("CreateNameBox") && Text ("PlayerInfo/LabelNickname") == "大英雄"), h.Show ());
 				Assert.Equal ("大英雄", h.Server.FindAccount (account).Nickname);
 			}
 		}
@@ -150,10 +130,9 @@ namespace Tests
 					h.Command ("type PasswordBox/InputNew1 " + c [1]);
 					h.Command ("type PasswordBox/InputNew2 " + c [2]);
 					h.Command ("click PasswordBox/ButtonOK");
-					Assert.Equal (c [3], Message (h));
-					Ok (h);
+					Assert.Equal (c [3], Ok (h));
 				}
-				Assert.False (h.Exists ("PasswordBox"));
+				Assert.False (Active ("PasswordBox"));
 				Assert.Equal ("abcdef", h.Server.FindAccount (account).Password);
 			}
 		}
@@ -166,9 +145,8 @@ namespace Tests
 				string account = h.Register ();
 				h.Command ("click ButtonTestGold");
 				h.Command ("click GetTestBox/ButtonOK");
-				Assert.Equal ("成功领取30000测试币。", Message (h));
-				Ok (h);
-				Assert.False (h.Exists ("GetTestBox"));
+				Assert.Equal ("成功领取30000测试币。", Ok (h));
+				Assert.False (Active ("GetTestBox"));
 				Assert.True (h.WaitFor (() => Text ("PlayerInfo/LabelGoldTest") == "30000"), h.Show ());
 				Assert.Equal (30000, h.Server.FindAccount (account).GoldTest);
 			}
@@ -190,7 +168,7 @@ namespace Tests
 				h.Command ("click SettingBox/ToggleSound");
 				Assert.False (GameAudioManager.IsMute);
 				h.Command ("click SettingBox/ButtonOK");
-				Assert.False (h.Exists ("SettingBox"));
+				Assert.False (Active ("SettingBox"));
 			}
 		}
 
@@ -204,7 +182,7 @@ namespace Tests
 				h.Command ("click GetGoldBox/ButtonPay");
 				Assert.Contains ("OpenURL: http://127.0.0.1/pay/?q=" + account, h.Output);
 				h.Command ("click GetGoldBox/ButtonSociety");
-				Assert.True (h.WaitFor (() => h.Exists ("SocietyJoinBox")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("SocietyJoinBox")), h.Show ());
 			}
 		}
 
@@ -250,8 +228,7 @@ namespace Tests
 				Assert.Equal ("10", Text ("Room1/Info/LabelMinBet"));
 				Assert.Equal ("5000", Text ("Room1/Info/LabelMaxBet"));
 				h.Command ("click Room2");
-				Assert.Equal ("您的金币不足10000,不能进入该房间。", Message (h));
-				Ok (h);
+				Assert.Equal ("您的金币不足10000,不能进入该房间。", Ok (h));
 				h.Command ("click Room1");
 				Assert.True (h.WaitForScene ("Animal Party Loading") || Player.CurrentScene == "Animal Party Main Game", h.Output);
 				Assert.True (h.WaitForScene ("Animal Party Main Game"), h.Output);
@@ -265,7 +242,7 @@ namespace Tests
 			{
 				h.Register ();
 				h.Command ("key Escape");
-				Assert.True (h.WaitFor (() => h.Exists ("MessageBox2")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("MessageBox2")), h.Show ());
 				h.Command ("click MessageBox2/ButtonCancel");
 				Assert.False (Player.HasQuit);
 				h.Command ("quit");
@@ -287,12 +264,8 @@ namespace Tests
 				ISFSObject data = SFSObject.NewInstance ();
 				data.PutUtfString ("Account", account);
 				data.PutUtfString ("Password", "123456");
-				ISFSObject wrapped = SFSObject.NewInstance ();
-				wrapped.PutInt ("cmd_from", 0);
-				wrapped.PutByteArray ("cmd_data", data.ToBinary ());
 				int mainCode = ((ISFSObject)e.Params ["data"]).GetInt ("MainCode");
-				wrapped.PutInt ("cmd_code", GameServer.Server.CheckCode (data.ToBinary ().Bytes) | mainCode);
-				sfs.Send (new ExtensionRequest ("GAME_CLIENT_LOGIN", wrapped));
+				sfs.Send (new ExtensionRequest ("GAME_CLIENT_LOGIN", Wrap (data, GameServer.Server.CheckCode (data.ToBinary ().Bytes) | mainCode)));
 			});
 			sfs.AddEventListener (SFSEvent.EXTENSION_RESPONSE, e => done = true);
 			sfs.Connect ("127.0.0.1", h.Server.Port);
@@ -307,11 +280,10 @@ namespace Tests
 			{
 				string account = h.Register ();
 				SmartFox other = LoginElsewhere (h, account);
-				Assert.Equal ("您的帐号已在别处登录,您被迫下线。", Message (h));
+				Assert.Equal ("您的帐号已在别处登录,您被迫下线。", Ok (h));
 				Assert.True (SmartFoxConnection.IsKickState);
-				Ok (h);
 				Assert.True (Player.HasQuit);
-				Assert.False (h.Exists ("MessageBox2"));
+				Assert.False (Active ("MessageBox2"));
 				other.Disconnect ();
 			}
 		}
@@ -323,7 +295,7 @@ namespace Tests
 			{
 				Assert.True (h.WaitFor (() => Player.CurrentScene == "Main Menu"));
 				h.Command ("click GameItem");
-				Assert.True (h.Exists ("LoginBox"));
+				Assert.True (Active ("LoginBox"));
 				// The lobby join opens its own login box on top.
 				Assert.True (h.WaitFor (() => h.Show ().Split ("UIRoot/LoginBox(Clone)\n").Length == 3), h.Show ());
 			}
@@ -337,10 +309,10 @@ namespace Tests
 				h.ToLoginBox ();
 				h.Server.RollingMessage ("第一条");
 				h.Server.RollingMessage ("第二条");
-				Assert.True (h.WaitFor (() => h.Exists ("Messages/RollingMessageItem")), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("Messages/RollingMessageItem")), h.Show ());
 				Assert.Equal ("第一条", Text ("RollingMessageItem/Label"));
 				Assert.Single (GameObject.FindObjectsOfType<UIRollingMessageItem> ());
-				Assert.True (h.WaitFor (() => h.Exists ("RollingMessageItem/Label") && Text ("RollingMessageItem/Label") == "第二条", 20), h.Show ());
+				Assert.True (h.WaitFor (() => Active ("RollingMessageItem/Label") && Text ("RollingMessageItem/Label") == "第二条", 20), h.Show ());
 			}
 		}
 	}

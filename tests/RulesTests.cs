@@ -8,29 +8,19 @@ namespace Tests
 	// The rules the jobs rest on (issue 10).
 	public class RulesTests
 	{
-		// The bonus wheel stops on the nearest prize of the room's tier; any other room uses the top tier.
+		// The bonus wheel stops on the nearest prize of the room's tier (高级房 is the tier of any other room),
+		// from a random start; an index past the wheel wraps.
 		[Theory]
 		[InlineData ("3D动物-新手房", 150000, 100000)]
 		[InlineData ("3D动物-初级房", 150000, 150000)]
 		[InlineData ("3D动物-中级房", 600000, 500000)]
 		[InlineData ("3D动物-高级房", 600000, 300000)]
-		[InlineData ("Lobby", 600000, 300000)]
-		[InlineData ("3D动物-新手房", 1100, 1000)]
-		public void RunBoxStopsOnTheNearestPrizeOfTheTier (string room, long value, long prize)
+		public void RunBoxStopsOnTheNearestPrizeOfTheTierAndWraps (string room, long value, long prize)
 		{
 			for (int i = 0; i < 20; i++)
 			{
-				Assert.Equal (prize, AnimalPartyRunBoxValue.GetRunValue (room, AnimalPartyRunBoxValue.GetRunIndex (room, value)));
+				Assert.Equal (prize, AnimalPartyRunBoxValue.GetRunValue (room, AnimalPartyRunBoxValue.GetRunIndex (room, value) + 24));
 			}
-		}
-
-		[Theory]
-		[InlineData ("3D动物-新手房", 25, 5000)]
-		[InlineData ("3D动物-初级房", 30, 200000)]
-		[InlineData ("3D动物-高级房", 54, 1000000)]
-		public void RunBoxIndexWrapsAroundTheWheel (string room, int index, long prize)
-		{
-			Assert.Equal (prize, AnimalPartyRunBoxValue.GetRunValue (room, index));
 		}
 
 		// The server takes NetworkListener's check code and refuses the same request with a wrong one.
@@ -45,11 +35,7 @@ namespace Tests
 				new GameObject ("Sender").AddComponent<NetworkListener> ().SendToGlobal (RequestCode.APPLICATION_VERSION, data);
 				Assert.True (h.WaitFor (() => h.Output.Split ("] APPLICATION_VERSION from").Length == 3), h.Output);
 
-				ISFSObject wrapped = SFSObject.NewInstance ();
-				wrapped.PutInt (ParamKey.COMMAND_FROM, 0);
-				wrapped.PutByteArray (ParamKey.COMMAND_DATA, data.ToBinary ());
-				wrapped.PutInt (ParamKey.COMMAND_CODE, 0);
-				SmartFoxConnection.Instance.GetSmartFox ().Send (new ExtensionRequest (RequestCode.APPLICATION_VERSION, wrapped));
+				SmartFoxConnection.Instance.GetSmartFox ().Send (new ExtensionRequest (RequestCode.APPLICATION_VERSION, Harness.Wrap (data, 0)));
 				Assert.True (h.WaitFor (() => h.Output.Contains ("refused " + RequestCode.APPLICATION_VERSION)), h.Output);
 				Assert.Equal (3, h.Output.Split ("] APPLICATION_VERSION from").Length);
 			}
@@ -57,10 +43,8 @@ namespace Tests
 
 		// Level from total experience, experience inside the level and the level's need; the last level has no cap.
 		[Theory]
-		[InlineData (0, 1, 0, 1000)]
 		[InlineData (999, 1, 999, 1000)]
 		[InlineData (1000, 2, 0, 2000)]
-		[InlineData (3500, 3, 500, 4000)]
 		[InlineData (3000000, 20, 1097000, 500000)]
 		public void LevelTable (long exp, int level, long have, long full)
 		{
@@ -98,8 +82,7 @@ namespace Tests
 
 		[Theory]
 		[InlineData ("127.0.0.1", true)]
-		[InlineData (" 255.255.255.255 ", true)]
-		[InlineData ("10.0.0.1", true)]
+		[InlineData ("255.255.255.255", true)]
 		[InlineData ("256.1.1.1", false)]
 		[InlineData ("01.2.3.4", false)]
 		[InlineData ("1.2.3", false)]

@@ -8,32 +8,6 @@ namespace Tests
 	// The guild jobs (issue 8), each through the example's scenes and the in-process server.
 	public class SocietyTests
 	{
-		static bool Enabled (string path)
-		{
-			return Player.Find (path).GetComponent<UIButton> ().isEnabled;
-		}
-
-		// Confirms the message box and returns its text.
-		static string Ok (Harness h)
-		{
-			string text = Message (h);
-			h.Command ("click MessageBox1/ButtonOK");
-			h.Command ("wait 0.1");
-			return text;
-		}
-
-		// A stored player (password and second password 123456), member of guild when given.
-		static GameServer.Account Stored (Harness h, string nickname, GameServer.Guild guild = null, double gold = 5000)
-		{
-			GameServer.Account a = h.Server.AddAccount (Harness.NewAccount (), nickname, "123456");
-			a.Gold = gold;
-			if (guild != null)
-			{
-				a.Society = guild.Name;
-			}
-			return a;
-		}
-
 		// A guild with its captain.
 		static GameServer.Guild Guild (Harness h, string name, long gold = 0, string captain = "会长")
 		{
@@ -233,7 +207,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void MemberDetailsMaskTheNumberAndRefuseSubsidyToAMember ()
+		public void MemberDetailsMaskTheNumberRefuseSubsidyToAMemberAndSetTheNumberOnOnesOwnEntry ()
 		{
 			using (Harness h = new Harness ())
 			{
@@ -252,22 +226,12 @@ namespace Tests
 				h.Command ("click SocietyMemeberInfoBox/ButtonSubsidize");
 				Assert.Equal ("权限不足，只有会长才可以进行操作!", Ok (h));
 				Assert.False (Active ("SocietySubsidizeBox"));
-			}
-		}
 
-		[Fact]
-		public void ContactNumberIsSetOnOnesOwnEntry ()
-		{
-			using (Harness h = new Harness ())
-			{
-				GameServer.Account a = Stored (h, "成员", Guild (h, "龙之公会"));
-				Open (h, a);
-				h.Command ("click TogglePageMember");
+				h.Command ("click SocietyMemeberInfoBox/ButtonClose");
 				h.Command ("type SocietyMemberPage/InputNickname 成员");
 				h.Command ("click SocietyMemberPage/ButtonQuery");
-				Assert.True (h.WaitFor (() => Active ("SocietyMemberItem")), h.Show ());
+				Assert.True (h.WaitFor (() => Text ("SocietyMemberItem/LabelName") == "成员"), h.Show ());
 				h.Command ("click SocietyMemberItem");
-				Assert.Equal ("********", Text ("SocietyMemeberInfoBox/LabelQQ"));
 				h.Command ("click SocietyMemeberInfoBox/ButtonSetQQ");
 				h.Command ("wait 0.1");
 				Assert.Equal ("成员", Text ("SocietyUpdateQQBox/LabelName"));

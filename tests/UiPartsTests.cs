@@ -6,6 +6,8 @@ using System.Threading.Tasks;
 using Play;
 using UnityEngine;
 
+using static Tests.Harness;
+
 namespace Tests
 {
 	// The UI parts (issue 10): the Main Menu's own parts through the example's scene, the others built with its Ui builders.
@@ -41,12 +43,12 @@ namespace Tests
 		// True while the object at path has its collider on (takes input).
 		static bool Takes (string path)
 		{
-			return Player.Find (path).GetComponent<Collider> ().enabled;
+			return Get<Collider> (path).enabled;
 		}
 
 		static string TextureOf (string path)
 		{
-			return Player.Find (path).GetComponent<UITexture> ().mainTexture.name;
+			return Get<UITexture> (path).mainTexture.name;
 		}
 
 		[Fact]
@@ -75,7 +77,7 @@ namespace Tests
 				Assert.False (Takes ("LoginBox/ButtonLogin"));
 
 				h.Command ("click MessageBox1/ButtonOK");
-				Assert.False (h.Exists ("MessageBox1") || h.Exists ("MessageBox2"));
+				Assert.False (Active ("MessageBox1") || Active ("MessageBox2"));
 				Assert.True (Takes ("LoginBox/ButtonLogin"));
 				Assert.False (Takes ("ButtonSociety"));
 			}
@@ -119,7 +121,7 @@ namespace Tests
 			{
 				h.ToLoginBox ();
 				const string path = "LoginBox/ButtonLogin";
-				UIButtonTexture button = Player.Find (path).GetComponent<UIButtonTexture> ();
+				UIButtonTexture button = Get<UIButtonTexture> (path);
 				int clicks = 0;
 				EventDelegate.Add (button.onClick, () => clicks++);
 				h.Command ("hover " + path);
@@ -186,7 +188,7 @@ namespace Tests
 			using (Harness h = new Harness ())
 			{
 				Assert.True (h.WaitForScene ("Main Menu"), h.Output);
-				UIViewport view = Player.Find ("GameItem/PreviewCamera").GetComponent<UIViewport> ();
+				UIViewport view = Get<UIViewport> ("GameItem/PreviewCamera");
 				view.topLeft.position = new Vector3 (Screen.width * 0.25f, Screen.height * 0.75f, 0);
 				view.bottomRight.position = new Vector3 (Screen.width * 0.75f, Screen.height * 0.25f, 0);
 				view.fullSize = 2;
@@ -203,11 +205,10 @@ namespace Tests
 			using (Harness h = new Harness ())
 			{
 				h.ToLoginBox ();
-				UIViewportManager.Instance.DestroyChildViewport (Player.Find ("LoginBox").GetComponent<LoginBox> ());
+				UIViewportManager.Instance.DestroyChildViewport (Get<LoginBox> ("LoginBox"));
 				Player.Find ("Room2").transform.localPosition = new Vector3 (300, 50, 0);
 				h.Command ("click Room2");
-				h.Command ("wait 2");
-				Assert.Equal (new Vector3 (-300, 0, 0), Player.Find ("RoomList").transform.localPosition);
+				Assert.True (h.WaitFor (() => Player.Find ("RoomList").transform.localPosition == new Vector3 (-300, 0, 0)), h.Show ());
 			}
 		}
 
@@ -225,7 +226,7 @@ namespace Tests
 				second.gameObject.SetActive (false);
 				Assert.Null (UIDragDropRoot.root);
 
-				UIViewportManager.Instance.DestroyChildViewport (Player.Find ("LoginBox").GetComponent<LoginBox> ());
+				UIViewportManager.Instance.DestroyChildViewport (Get<LoginBox> ("LoginBox"));
 				h.Command ("click ButtonPack");
 				h.Command ("wait 0.1");
 				Transform slots = Player.Find ("PackBox/Slots").transform;

@@ -73,9 +73,6 @@ namespace GameServer
     {
         private readonly List<Account> m_Accounts = new List<Account>();
 
-        /// <summary>Every registered player.</summary>
-        public List<Account> Accounts { get { return m_Accounts; } }
-
         /// <summary>Creates and stores a player record with the next ID.</summary>
         public Account AddAccount(string account, string nickname, string password)
         {

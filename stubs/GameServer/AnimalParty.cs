@@ -244,7 +244,7 @@ namespace GameServer
                 reply.PutLongArray("GAME_BET_ARRAY", bet ? stakes : new long[15]);
                 reply.PutLong("ANIMAL_PARTY_WIN", bet ? Winnings(r, stakes) : 0);
                 if (bet) WithUserData(reply, a);
-                Reply(s, "ANIMAL_PARTY_BET", reply, room);
+                Reply(s, "ANIMAL_PARTY_BET", reply);
             }
             if (all > 0)
             {
@@ -285,7 +285,7 @@ namespace GameServer
             m.PutIntArray("ANIMAL_PARTY_COLORS", r.Colors);
             m.PutIntArray("ANIMAL_PARTY_ODDS", r.Odds);
             m.PutSFSArray("ANIMAL_PARTY_OLD_RESULTS", old);
-            Reply(s, "ANIMAL_PARTY_SYNC", m, room);
+            Reply(s, "ANIMAL_PARTY_SYNC", m);
         }
 
         /// <summary>The player's stakes replace the last ones while betting is open, each field within MaxBet (twice
@@ -318,7 +318,7 @@ namespace GameServer
             reply.PutBool("success", error == null);
             if (error != null) reply.PutUtfString("MessageInfo", error);
             reply.PutLongArray("GAME_BET_ARRAY", held);
-            Reply(s, "ANIMAL_PARTY_BET", reply, room);
+            Reply(s, "ANIMAL_PARTY_BET", reply);
         }
 
         private void OnAnimalPartyUploadPoint(Session s, ISFSObject data, Room room)

@@ -21,8 +21,8 @@ namespace GameServer
             On("GAME_CLIENT_REGIEST", OnRegister);
             On("GAME_CLIENT_LOGIN", OnLogin);
             OnPlayer("USER_NAME_CHANGE", OnNameChange);
-            OnPlayer("USER_PASSWROD_CHANGE", OnPasswordChange);
-            OnPlayer("USER_PASSWROD_2_CHANGE", OnPassword2Change);
+            OnPlayer("USER_PASSWROD_CHANGE", (s, a, data, room) => OnPasswordChange(s, a, data, false));
+            OnPlayer("USER_PASSWROD_2_CHANGE", (s, a, data, room) => OnPasswordChange(s, a, data, true));
             OnPlayer("USER_VARIABLE_UPDATE", OnVariableUpdate);
             OnPlayer("USER_EXPERIENCE_GOLD", OnExperienceGold);
             OnPlayer("USER_REQUEST_JOIN_ROOM", OnRequestJoinRoom);
@@ -112,26 +112,18 @@ namespace GameServer
             Reply(s, "USER_NAME_CHANGE", WithUserData(Result(true, "昵称修改成功。"), a));
         }
 
-        private void OnPasswordChange(Session s, Account a, ISFSObject data, Room room)
+        /// <summary>Changes the password, or the second password.</summary>
+        private void OnPasswordChange(Session s, Account a, ISFSObject data, bool second)
         {
-            if (a.Password != data.GetUtfString("PasswordOld"))
+            string cmd = second ? "USER_PASSWROD_2_CHANGE" : "USER_PASSWROD_CHANGE", what = second ? "二级密码" : "密码";
+            if ((second ? a.Password2 : a.Password) != data.GetUtfString("PasswordOld"))
             {
-                Reply(s, "USER_PASSWROD_CHANGE", Result(false, "旧密码错误,请重新输入。"));
+                Reply(s, cmd, Result(false, "旧" + what + "错误,请重新输入。"));
                 return;
             }
-            a.Password = data.GetUtfString("PasswordNew");
-            Reply(s, "USER_PASSWROD_CHANGE", Result(true, "密码修改成功。"));
-        }
-
-        private void OnPassword2Change(Session s, Account a, ISFSObject data, Room room)
-        {
-            if (a.Password2 != data.GetUtfString("PasswordOld"))
-            {
-                Reply(s, "USER_PASSWROD_2_CHANGE", Result(false, "旧二级密码错误,请重新输入。"));
-                return;
-            }
-            a.Password2 = data.GetUtfString("PasswordNew");
-            Reply(s, "USER_PASSWROD_2_CHANGE", Result(true, "二级密码修改成功。"));
+            if (second) a.Password2 = data.GetUtfString("PasswordNew");
+            else a.Password = data.GetUtfString("PasswordNew");
+            Reply(s, cmd, Result(true, what + "修改成功。"));
         }
 
         /// <summary>Sets the fields of the sent userdata that a player may change.</summary>

@@ -15,11 +15,9 @@ namespace GameServer
         private readonly List<Room> m_Rooms = new List<Room>();
         private readonly Dictionary<Room, string> m_Passwords = new Dictionary<Room, string>();
 
-        public List<Room> Rooms { get { return m_Rooms; } }
-
         private void CreateRooms()
         {
-            CreateRoom("Lobby", "default", false, 1000, "LOBBY_ROOM_PASSWORD");
+            CreateRoom("Lobby", "default", false, "LOBBY_ROOM_PASSWORD");
             // name, MinBet, MaxBet, LimitGold, IsUseGold (0: test gold), CAI_JIN
             object[][] games =
             {
@@ -30,7 +28,7 @@ namespace GameServer
             };
             foreach (object[] g in games)
             {
-                Room r = CreateRoom("3D动物-" + g[0], "3D动物", true, 100, "8899775");
+                Room r = CreateRoom("3D动物-" + g[0], "3D动物", true, "8899775");
                 r.SetVariable(new SFSRoomVariable("MinBet", g[1]));
                 r.SetVariable(new SFSRoomVariable("MaxBet", g[2]));
                 r.SetVariable(new SFSRoomVariable("LimitGold", g[3]));
@@ -42,15 +40,12 @@ namespace GameServer
             }
         }
 
-        /// <summary>Adds a room (password null or empty: none).</summary>
-        public Room CreateRoom(string name, string group, bool isGame, int maxUsers, string password)
+        private Room CreateRoom(string name, string group, bool isGame, string password)
         {
             Room r = new Room(m_Rooms.Count + 1, name, group);
             r.IsGame = isGame;
-            r.MaxUsers = maxUsers;
-            r.IsPasswordProtected = !string.IsNullOrEmpty(password);
             m_Rooms.Add(r);
-            m_Passwords[r] = password ?? "";
+            m_Passwords[r] = password;
             return r;
         }
 
@@ -64,7 +59,7 @@ namespace GameServer
             return m_Sessions.FindAll(s => s.LoggedIn && s.Room == room);
         }
 
-        /// <summary>Sets a room variable (int, double, string, bool; null removes it) and pushes it to the room's users.</summary>
+        /// <summary>Sets a room variable (int or double) and pushes it to the room's users.</summary>
         public void SetRoomVariable(Room room, string name, object value)
         {
             lock (Sync)
@@ -88,8 +83,6 @@ namespace GameServer
                 {
                     LeaveRoom(s);
                     s.Room = room;
-                    room.UserCount++;
-                    if (UserJoinedRoom != null) UserJoinedRoom(s, room);
                 }
                 ISFSObject r = Wire.Message(Wire.JOIN);
                 r.PutBool("ok", true);
@@ -105,7 +98,6 @@ namespace GameServer
                 Room room = s.Room;
                 if (room == null) return;
                 s.Room = null;
-                room.UserCount--;
                 if (UserLeftRoom != null) UserLeftRoom(s, room);
             }
         }
@@ -116,8 +108,7 @@ namespace GameServer
             Room room = GetRoom(name);
             string error = null;
             if (room == null) error = "Room not found: " + name;
-            else if (m_Passwords[room] != "" && m_Passwords[room] != m.GetUtfString("p")) error = "Wrong password for room " + name;
-            else if (s.Room != room && room.UserCount >= room.MaxUsers) error = "Room is full: " + name;
+            else if (m_Passwords[room] != m.GetUtfString("p")) error = "Wrong password for room " + name;
             if (error != null)
             {
                 ISFSObject r = Wire.Message(Wire.JOIN);
@@ -149,51 +140,20 @@ namespace GameServer
             Log("find rooms for " + s.Name + ": " + found.Size());
         }
 
-        /// <summary>Evaluates MatchExpression.ToSFSArray's chain left to right.</summary>
+        /// <summary>True when every condition of MatchExpression.ToSFSArray's chain holds
+        /// (the ones the client sends: IS_GAME ==, NAME contains / endsWith).</summary>
         private static bool Matches(Room room, ISFSArray expr)
         {
-            bool result = true;
             for (int i = 0; i < expr.Size(); i++)
             {
                 ISFSObject e = expr.GetSFSObject(i);
-                bool one = Test(Property(room, e.GetUtfString("v")), e);
-                if (i == 0) result = one;
-                else if (e.GetUtfString("l") == "OR") result = result || one;
-                else result = result && one;
+                bool ok;
+                if (e.GetUtfString("v") == RoomProperties.IS_GAME) ok = room.IsGame == e.GetBool("x");
+                else if (e.GetUtfString("c") == "contains") ok = room.Name.Contains(e.GetUtfString("x"));
+                else ok = room.Name.EndsWith(e.GetUtfString("x"), StringComparison.Ordinal);
+                if (!ok) return false;
             }
-            return result;
-        }
-
-        private static object Property(Room room, string name)
-        {
-            if (name == RoomProperties.NAME) return room.Name;
-            if (name == RoomProperties.GROUP_ID) return room.GroupId;
-            if (name == RoomProperties.IS_GAME) return room.IsGame;
-            RoomVariable v = room.GetVariable(name);
-            return v != null ? v.Value : null;
-        }
-
-        private static bool Test(object value, ISFSObject e)
-        {
-            string op = e.GetUtfString("c");
-            switch (e.GetInt("t"))
-            {
-                case 0:
-                    if (!(value is bool)) return false;
-                    return op == "==" ? (bool)value == e.GetBool("x") : (bool)value != e.GetBool("x");
-                default:
-                    string str = value as string, y = e.GetUtfString("x");
-                    if (str == null) return false;
-                    switch (op)
-                    {
-                        case "==": return str == y;
-                        case "!=": return str != y;
-                        case "contains": return str.Contains(y);
-                        case "startsWith": return str.StartsWith(y, StringComparison.Ordinal);
-                        case "endsWith": return str.EndsWith(y, StringComparison.Ordinal);
-                    }
-                    return false;
-            }
+            return true;
         }
     }
 }

@@ -10,7 +10,7 @@
 //   Push(room, cmd, params) / PushAll(...)  sends to a room's users / to every logged-in user;
 //   SetRoomVariable(room, name, value)      changes a room variable and pushes it to the room's users;
 //   Every(seconds, tick)                    runs a loop (e.g. the game rounds) while the server runs;
-//   UserJoinedRoom / UserLeftRoom / UserDisconnected events; JoinRoom, LeaveRoom, Kick; Session.Account.
+//   UserLeftRoom event; Kick; Session.Account.
 // Handlers, ticks and events all run under the one lock Sync, so command sets need no locking of their own.
 using System;
 using System.Collections.Generic;
@@ -65,10 +65,7 @@ namespace GameServer
             }
         }
 
-        public event Action<Session, Room> UserJoinedRoom;
         public event Action<Session, Room> UserLeftRoom;
-        /// <summary>Raised after the user has left its room.</summary>
-        public event Action<Session> UserDisconnected;
 
         public static void Log(string line)
         {
@@ -135,21 +132,21 @@ namespace GameServer
             }, null, period, period));
         }
 
-        /// <summary>EXTENSION_RESPONSE {cmd, params} to one user (room: the source room the client is told).</summary>
-        public void Reply(Session session, string cmd, ISFSObject parameters, Room room = null)
+        /// <summary>EXTENSION_RESPONSE {cmd, params} to one user.</summary>
+        public void Reply(Session session, string cmd, ISFSObject parameters)
         {
             lock (Sync)
             {
-                session.Send(ExtMessage(cmd, parameters, room));
+                session.Send(ExtMessage(cmd, parameters));
             }
         }
 
-        /// <summary>EXTENSION_RESPONSE {cmd, params, room} to every user in the room.</summary>
+        /// <summary>EXTENSION_RESPONSE {cmd, params} to every user in the room.</summary>
         public void Push(Room room, string cmd, ISFSObject parameters)
         {
             lock (Sync)
             {
-                ISFSObject m = ExtMessage(cmd, parameters, room);
+                ISFSObject m = ExtMessage(cmd, parameters);
                 foreach (Session s in UsersIn(room)) s.Send(m);
             }
         }
@@ -159,22 +156,21 @@ namespace GameServer
         {
             lock (Sync)
             {
-                ISFSObject m = ExtMessage(cmd, parameters, null);
+                ISFSObject m = ExtMessage(cmd, parameters);
                 foreach (Session s in Sessions) s.Send(m);
             }
         }
 
-        private static ISFSObject ExtMessage(string cmd, ISFSObject parameters, Room room)
+        private static ISFSObject ExtMessage(string cmd, ISFSObject parameters)
         {
             ISFSObject m = Wire.Message(Wire.EXT);
             m.PutUtfString("c", cmd);
-            m.PutSFSObject("p", parameters ?? SFSObject.NewInstance());
-            m.PutInt("r", room != null ? room.Id : -1);
+            m.PutSFSObject("p", parameters);
             return m;
         }
 
         /// <summary>Closes a user's connection (the client gets CONNECTION_LOST with this reason).</summary>
-        public void Kick(Session session, string reason = "kick")
+        public void Kick(Session session, string reason)
         {
             lock (Sync)
             {
@@ -247,11 +243,7 @@ namespace GameServer
             if (!s.Closed) s.Close();
             if (!m_Sessions.Remove(s)) return;
             LeaveRoom(s);
-            if (s.LoggedIn)
-            {
-                Log("disconnect " + s.Name);
-                if (UserDisconnected != null) UserDisconnected(s);
-            }
+            if (s.LoggedIn) Log("disconnect " + s.Name);
         }
 
         private void Handle(Session s, ISFSObject m)
@@ -267,17 +259,8 @@ namespace GameServer
 
         private void HandleLogin(Session s, ISFSObject m)
         {
-            ISFSObject r = Wire.Message(Wire.LOGIN);
-            if (s.LoggedIn)
-            {
-                r.PutBool("ok", false);
-                r.PutUtfString("e", "Already logged in");
-                s.Send(r);
-                return;
-            }
             string user = m.GetUtfString("u");
             s.Name = string.IsNullOrEmpty(user) ? "Guest#" + s.Id : user;
-            s.Zone = m.GetUtfString("z");
             s.MainCode = m_Random.Next(1, 256) << 12;
             s.LoggedIn = true;
 
@@ -292,13 +275,10 @@ namespace GameServer
             data.PutBool("ChangeLine", false);
             data.PutSFSObject("SystemInfo", info);
 
-            r.PutBool("ok", true);
-            r.PutInt("id", s.Id);
-            r.PutUtfString("u", s.Name);
-            r.PutUtfString("z", s.Zone);
+            ISFSObject r = Wire.Message(Wire.LOGIN);
             r.PutSFSObject("d", data);
             s.Send(r);
-            Log("login " + s.Name + " zone " + s.Zone);
+            Log("login " + s.Name + " zone " + m.GetUtfString("z"));
         }
 
         /// <summary>

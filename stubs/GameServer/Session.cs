@@ -1,6 +1,5 @@
 // Stand-in for the game server: one connected client (a SmartFoxServer user session).
 using System;
-using System.Collections.Generic;
 using System.Net.Sockets;
 using Sfs2X.Core;
 using Sfs2X.Entities;
@@ -25,7 +24,6 @@ namespace GameServer
         /// <summary>The zone user name ("Guest#N" for a guest login).</summary>
         public string Name { get; internal set; }
         public bool LoggedIn { get; internal set; }
-        public string Zone { get; internal set; }
         /// <summary>Sent in the login data; OR-ed into every request's check code.</summary>
         public int MainCode { get; internal set; }
         /// <summary>The room the user is in, or null.</summary>
@@ -34,8 +32,6 @@ namespace GameServer
 
         /// <summary>Slot for the command sets: the logged-in player's account (owner: Lobby.cs).</summary>
         public object Account;
-        /// <summary>Any other per-session data of the command sets.</summary>
-        public readonly Dictionary<string, object> Properties = new Dictionary<string, object>();
 
         internal void Send(ISFSObject msg)
         {

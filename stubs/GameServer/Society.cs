@@ -32,9 +32,6 @@ namespace GameServer
     {
         private readonly List<Guild> m_Guilds = new List<Guild>();
 
-        /// <summary>Every guild, in order of creation.</summary>
-        public List<Guild> Guilds { get { return m_Guilds; } }
-
         public Guild FindGuild(string name)
         {
             lock (Sync) return m_Guilds.Find(g => g.Name == name);
@@ -123,11 +120,7 @@ namespace GameServer
             string error = a.Society != "无" ? "您已经加入了公会,不能再创建公会。"
                 : name.Length < 4 ? "公会名称不得少于4个字符."
                 : FindGuild(name) != null ? "该公会名称已被使用,请换一个名称。" : null;
-            if (error != null)
-            {
-                Reply(s, "SOCIETY_CREATE", Result(false, error));
-                return;
-            }
+            if (Refused(s, "SOCIETY_CREATE", error)) return;
             AddGuild(name, a);
             Reply(s, "SOCIETY_CREATE", WithUserData(Result(true, string.Format("公会[{0}]创建成功,您是会长。", name)), a));
         }
@@ -150,11 +143,7 @@ namespace GameServer
                 if (g == null) error = "该公会不存在。";
             }
             if (error == null && a.Society != "无") error = "您已经加入了公会,请先退出原公会。";
-            if (error != null)
-            {
-                Reply(s, "SOCIETY_JOIN", Result(false, error));
-                return;
-            }
+            if (Refused(s, "SOCIETY_JOIN", error)) return;
             a.Society = g.Name;
             Reply(s, "SOCIETY_JOIN", WithUserData(Result(true, string.Format("您已成功加入公会[{0}]。", g.Name)), a));
         }
@@ -164,13 +153,16 @@ namespace GameServer
             Guild g = FindGuild(a.Society);
             string error = g == null || g.Name != data.GetUtfString("Name") ? "您不是该公会的成员。"
                 : g.CaptainID == a.ID ? "会长不能退出公会。" : null;
-            if (error != null)
-            {
-                Reply(s, "SOCIETY_EXIT", Result(false, error));
-                return;
-            }
+            if (Refused(s, "SOCIETY_EXIT", error)) return;
             a.Society = "无";
             Reply(s, "SOCIETY_EXIT", WithUserData(Result(true, string.Format("您已退出公会[{0}]。", g.Name)), a));
+        }
+
+        /// <summary>Answers cmd with a refusal when there is an error; true then.</summary>
+        private bool Refused(Session s, string cmd, string error)
+        {
+            if (error != null) Reply(s, cmd, Result(false, error));
+            return error != null;
         }
 
         /// <summary>The guild named in data if a is its captain; else answers cmd with a refusal and returns null.</summary>
@@ -200,11 +192,7 @@ namespace GameServer
             string error = a.Password2 != data.GetUtfString("Password2") ? "二级密码错误。"
                 : member == null || member.Society != g.Name ? "该玩家不是本公会成员。"
                 : value <= 0 || value > g.Gold ? "公会资金不足，请充值!" : null;
-            if (error != null)
-            {
-                Reply(s, "SOCIETY_SUBSIDIZE", Result(false, error));
-                return;
-            }
+            if (Refused(s, "SOCIETY_SUBSIDIZE", error)) return;
             g.Gold -= value;
             member.Gold += value;
             SendMail(member, g.Name, string.Format("会长[{0}]从公会资金中资助您{1}金币。", a.Nickname, value));
@@ -224,11 +212,7 @@ namespace GameServer
             string error = g == null || a.Society != g.Name ? "您不是该公会的成员。"
                 : a.Password2 != data.GetUtfString("Password2") ? "二级密码错误。"
                 : value <= 0 || value > a.Gold ? "金币不足，请及时充值." : null;
-            if (error != null)
-            {
-                Reply(s, "SOCIETY_DONATION", Result(false, error));
-                return;
-            }
+            if (Refused(s, "SOCIETY_DONATION", error)) return;
             a.Gold -= value;
             a.CanDown = Math.Max(0, Math.Min(a.CanDown - value, a.Gold));
             g.Gold += value;

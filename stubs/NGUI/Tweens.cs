@@ -1,40 +1,41 @@
 // Replacement of NGUI: the tweens src uses. Each Begin(go, duration, to) starts from the current value.
 using UnityEngine;
 
-public class TweenPosition : UITweener
+/// <summary>
+/// A tween of one value; Begin starts it from the current value.
+/// </summary>
+public abstract class TweenValue<V> : UITweener
 {
-	public Vector3 from;
-	public Vector3 to;
+	public V from;
+	public V to;
 
-	public Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
+	public abstract V value { get; set; }
 
-	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
-
-	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos)
+	static protected T Begin<T> (GameObject go, float duration, V target) where T : TweenValue<V>
 	{
-		TweenPosition comp = UITweener.Begin<TweenPosition>(go, duration);
+		T comp = UITweener.Begin<T>(go, duration);
 		comp.from = comp.value;
-		comp.to = pos;
+		comp.to = target;
 		return comp;
 	}
 }
 
-public class TweenScale : UITweener
+public class TweenPosition : TweenValue<Vector3>
 {
-	public Vector3 from = Vector3.one;
-	public Vector3 to = Vector3.one;
-
-	public Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+	public override Vector3 value { get { return transform.localPosition; } set { transform.localPosition = value; } }
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
 
-	static public TweenScale Begin (GameObject go, float duration, Vector3 scale)
-	{
-		TweenScale comp = UITweener.Begin<TweenScale>(go, duration);
-		comp.from = comp.value;
-		comp.to = scale;
-		return comp;
-	}
+	static public TweenPosition Begin (GameObject go, float duration, Vector3 pos) { return Begin<TweenPosition>(go, duration, pos); }
+}
+
+public class TweenScale : TweenValue<Vector3>
+{
+	public override Vector3 value { get { return transform.localScale; } set { transform.localScale = value; } }
+
+	protected override void OnUpdate (float factor, bool isFinished) { value = from * (1f - factor) + to * factor; }
+
+	static public TweenScale Begin (GameObject go, float duration, Vector3 scale) { return Begin<TweenScale>(go, duration, scale); }
 }
 
 /// <summary>
@@ -64,81 +65,38 @@ public class TweenRotation : UITweener
 }
 
 /// <summary>
-/// Tweens the alpha of the object's widget, or else of its panel.
+/// Tweens the alpha of the object's widget.
 /// </summary>
-public class TweenAlpha : UITweener
+public class TweenAlpha : TweenValue<float>
 {
-	public float from = 1f;
-	public float to = 1f;
-
-	float mAlpha = 1f;
-
-	public float value
-	{
-		get
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) return w.alpha;
-			UIPanel p = GetComponent<UIPanel>();
-			return p != null ? p.alpha : mAlpha;
-		}
-		set
-		{
-			mAlpha = value;
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) { w.alpha = value; return; }
-			UIPanel p = GetComponent<UIPanel>();
-			if (p != null) p.alpha = value;
-		}
-	}
+	public override float value { get { return GetComponent<UIWidget>().alpha; } set { GetComponent<UIWidget>().alpha = value; } }
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
 
-	static public TweenAlpha Begin (GameObject go, float duration, float alpha)
-	{
-		TweenAlpha comp = UITweener.Begin<TweenAlpha>(go, duration);
-		comp.from = comp.value;
-		comp.to = alpha;
-		return comp;
-	}
+	static public TweenAlpha Begin (GameObject go, float duration, float alpha) { return Begin<TweenAlpha>(go, duration, alpha); }
 }
 
 /// <summary>
 /// Tweens the colour of the object's widget, or else of its renderer's material.
 /// </summary>
-public class TweenColor : UITweener
+public class TweenColor : TweenValue<Color>
 {
-	public Color from = Color.white;
-	public Color to = Color.white;
-
-	Color mColor = Color.white;
-
-	public Color value
+	public override Color value
 	{
 		get
 		{
 			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) return w.color;
-			Renderer r = GetComponent<Renderer>();
-			return r != null ? r.material.color : mColor;
+			return w != null ? w.color : GetComponent<Renderer>().material.color;
 		}
 		set
 		{
-			mColor = value;
 			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) { w.color = value; return; }
-			Renderer r = GetComponent<Renderer>();
-			if (r != null) r.material.color = value;
+			if (w != null) w.color = value;
+			else GetComponent<Renderer>().material.color = value;
 		}
 	}
 
 	protected override void OnUpdate (float factor, bool isFinished) { value = Color.Lerp(from, to, factor); }
 
-	static public TweenColor Begin (GameObject go, float duration, Color color)
-	{
-		TweenColor comp = UITweener.Begin<TweenColor>(go, duration);
-		comp.from = comp.value;
-		comp.to = color;
-		return comp;
-	}
+	static public TweenColor Begin (GameObject go, float duration, Color color) { return Begin<TweenColor>(go, duration, color); }
 }

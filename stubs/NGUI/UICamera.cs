@@ -8,7 +8,6 @@ public class UICamera : MonoBehaviour
 	public enum ControlScheme
 	{
 		Mouse,
-		Touch,
 		Controller,
 	}
 
@@ -42,9 +41,7 @@ public class UICamera : MonoBehaviour
 
 	static public bool IsHighlighted (GameObject go)
 	{
-		if (go == null) return false;
-		if (currentScheme == ControlScheme.Controller) return selectedObject == go;
-		return hoveredObject == go;
+		return go != null && hoveredObject == go;
 	}
 
 	static void Notify (GameObject go, string msg, object arg)
@@ -59,9 +56,7 @@ public class UICamera : MonoBehaviour
 	{
 		if (go == null || !go.activeInHierarchy) return false;
 		Collider c = go.GetComponent<Collider>();
-		if (c != null && c.enabled) return true;
-		Collider2D c2 = go.GetComponent<Collider2D>();
-		return c2 != null && c2.enabled;
+		return c != null && c.enabled;
 	}
 
 	void OnEnable ()
@@ -81,7 +76,6 @@ public class UICamera : MonoBehaviour
 	{
 		// Several cameras may carry a UICamera: only the first one sends the events.
 		if (mList.Count == 0 || mList[0] != this) return;
-		currentScheme = ControlScheme.Mouse;
 
 		GameObject over = Input.pointerObject;
 		if (!TakesEvents(over)) over = null;

@@ -43,19 +43,14 @@ public class UIButton : MonoBehaviour, IDescribable
 	{
 		get
 		{
-			if (!enabled) return false;
 			Collider c = GetComponent<Collider>();
-			if (c != null && c.enabled) return true;
-			Collider2D c2 = GetComponent<Collider2D>();
-			return c2 != null && c2.enabled;
+			return enabled && c != null && c.enabled;
 		}
 		set
 		{
 			if (isEnabled == value) return;
 			Collider c = GetComponent<Collider>();
-			Collider2D c2 = GetComponent<Collider2D>();
 			if (c != null) c.enabled = value;
-			else if (c2 != null) c2.enabled = value;
 			else enabled = value;
 			SetState(value ? (UICamera.IsHighlighted(gameObject) ? State.Hover : State.Normal) : State.Disabled);
 		}
@@ -81,7 +76,7 @@ public class UIButton : MonoBehaviour, IDescribable
 		if (isEnabled) EventDelegate.Execute(onClick);
 	}
 
-	public void SetState (State state)
+	void SetState (State state)
 	{
 		mState = state;
 		string sp = null;
@@ -226,7 +221,6 @@ public class UITextList : MonoBehaviour
 	{
 		mParagraphs.Add(text);
 		if (mParagraphs.Count > paragraphHistory) mParagraphs.RemoveAt(0);
-		UILabel label = textLabel != null ? textLabel : GetComponent<UILabel>();
-		if (label != null) label.text = string.Join("\n", mParagraphs);
+		textLabel.text = string.Join("\n", mParagraphs);
 	}
 }

@@ -15,14 +15,11 @@ public class UIPanel : MonoBehaviour
 {
 	[SerializeField] int mDepth = 0;
 	[SerializeField] int mSortingOrder = 0;
-	[SerializeField] float mAlpha = 1f;
 	[SerializeField] UIDrawCall.Clipping mClipping = UIDrawCall.Clipping.None;
 
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 
 	public int sortingOrder { get { return mSortingOrder; } set { mSortingOrder = value; } }
-
-	public float alpha { get { return mAlpha; } set { mAlpha = Mathf.Clamp01(value); } }
 
 	public UIDrawCall.Clipping clipping { get { return mClipping; } set { mClipping = value; } }
 

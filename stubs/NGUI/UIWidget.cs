@@ -17,8 +17,6 @@ public class UIWidget : MonoBehaviour, IDescribable
 
 	public int width { get { return mWidth; } set { mWidth = value; } }
 
-	public int height { get { return mHeight; } set { mHeight = value; } }
-
 	/// <summary>
 	/// Size of the widget in its own space.
 	/// </summary>

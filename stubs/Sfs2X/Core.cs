@@ -31,11 +31,9 @@ namespace Sfs2X.Core
         public static readonly string CONNECTION_RETRY = "connectionRetry";
         public static readonly string CONNECTION_RESUME = "connectionResume";
         public static readonly string LOGIN = "login";
-        public static readonly string LOGIN_ERROR = "loginError";
         public static readonly string ROOM_JOIN = "roomJoin";
         public static readonly string ROOM_JOIN_ERROR = "roomJoinError";
         public static readonly string ROOM_FIND_RESULT = "roomFindResult";
-        public static readonly string ROOM_VARIABLES_UPDATE = "roomVariablesUpdate";
         public static readonly string EXTENSION_RESPONSE = "extensionResponse";
 
         public SFSEvent(string type, IDictionary<string, object> args) : base(type, args) { }
@@ -45,7 +43,7 @@ namespace Sfs2X.Core
     /// The wire protocol between this client and the server stand-in: each frame is a 4-byte big-endian
     /// length followed by an SFSObject's binary form {a: action, ...}.
     /// Client to server: login {u, p, z}; join {n, p}; find {e: match array, g?, l}; ext {c, p, r: room id or -1}.
-    /// Server to client: login {ok, id, u, d | e}; join {ok, room | e}; find {rooms}; vars {r, v}; ext {c, p, r};
+    /// Server to client: login {d}; join {ok, room | e}; find {rooms}; vars {r, v}; ext {c, p};
     /// bye {reason} just before the server closes the connection.
     /// </summary>
     public static class Wire
@@ -93,7 +91,7 @@ namespace Sfs2X.Core
             return o;
         }
 
-        /// <summary>A room with its variables {id, n, g, ig, pw, uc, mu, v: {name: value}}.</summary>
+        /// <summary>A room with its variables {id, n, g, ig, v: {name: value}}.</summary>
         public static ISFSObject RoomToObject(Room room)
         {
             ISFSObject o = SFSObject.NewInstance();
@@ -101,9 +99,6 @@ namespace Sfs2X.Core
             o.PutUtfString("n", room.Name);
             o.PutUtfString("g", room.GroupId);
             o.PutBool("ig", room.IsGame);
-            o.PutBool("pw", room.IsPasswordProtected);
-            o.PutInt("uc", room.UserCount);
-            o.PutInt("mu", room.MaxUsers);
             ISFSObject vars = SFSObject.NewInstance();
             foreach (RoomVariable v in room.GetVariables()) PutVariable(vars, v.Name, v.Value);
             o.PutSFSObject("v", vars);
@@ -117,36 +112,21 @@ namespace Sfs2X.Core
             room.Name = o.GetUtfString("n");
             room.GroupId = o.GetUtfString("g");
             room.IsGame = o.GetBool("ig");
-            room.IsPasswordProtected = o.GetBool("pw");
-            room.UserCount = o.GetInt("uc");
-            room.MaxUsers = o.GetInt("mu");
             ReadVariables(o.GetSFSObject("v"), room);
             return room;
         }
 
+        /// <summary>Room variables are int or double.</summary>
         public static void PutVariable(ISFSObject vars, string name, object val)
         {
-            SFSObject o = (SFSObject)vars;
-            if (val == null) o.Put(name, SFSDataType.NULL, null);
-            else if (val is bool) o.PutBool(name, (bool)val);
-            else if (val is int) o.PutInt(name, (int)val);
-            else if (val is double) o.PutDouble(name, (double)val);
-            else if (val is string) o.PutUtfString(name, (string)val);
-            else if (val is ISFSObject) o.PutSFSObject(name, (ISFSObject)val);
-            else if (val is ISFSArray) o.PutSFSArray(name, (ISFSArray)val);
-            else throw new ArgumentException("Unsupported variable type: " + val.GetType());
+            if (val is int) vars.PutInt(name, (int)val);
+            else vars.PutDouble(name, (double)val);
         }
 
-        /// <summary>Sets the variables of vars on room; returns their names.</summary>
-        public static List<string> ReadVariables(ISFSObject vars, Room room)
+        /// <summary>Sets the variables of vars on room.</summary>
+        public static void ReadVariables(ISFSObject vars, Room room)
         {
-            List<string> names = new List<string>();
-            foreach (string k in vars.GetKeys())
-            {
-                room.SetVariable(new SFSRoomVariable(k, vars.GetValue(k)));
-                names.Add(k);
-            }
-            return names;
+            foreach (string k in vars.GetKeys()) room.SetVariable(new SFSRoomVariable(k, vars.GetValue(k)));
         }
     }
 }

@@ -12,10 +12,9 @@ namespace Sfs2X.Util
     {
         private byte[] m_Bytes;
 
-        public ByteArray() { m_Bytes = new byte[0]; }
-        public ByteArray(byte[] bytes) { m_Bytes = bytes ?? new byte[0]; }
+        public ByteArray(byte[] bytes) { m_Bytes = bytes; }
 
-        public byte[] Bytes { get { return m_Bytes; } set { m_Bytes = value ?? new byte[0]; } }
+        public byte[] Bytes { get { return m_Bytes; } }
         public int Length { get { return m_Bytes.Length; } }
     }
 }
@@ -25,9 +24,7 @@ namespace Sfs2X.Entities.Data
     /// <summary>Type tags of the binary form.</summary>
     public enum SFSDataType
     {
-        NULL, BOOL, BYTE, SHORT, INT, LONG, FLOAT, DOUBLE, UTF_STRING,
-        BOOL_ARRAY, BYTE_ARRAY, SHORT_ARRAY, INT_ARRAY, LONG_ARRAY, FLOAT_ARRAY, DOUBLE_ARRAY, UTF_STRING_ARRAY,
-        SFS_ARRAY, SFS_OBJECT
+        NULL, BOOL, INT, LONG, DOUBLE, UTF_STRING, BYTE_ARRAY, INT_ARRAY, LONG_ARRAY, SFS_ARRAY, SFS_OBJECT
     }
 
     public interface ISFSObject
@@ -35,42 +32,29 @@ namespace Sfs2X.Entities.Data
         int Size();
         bool ContainsKey(string key);
         string[] GetKeys();
-        void RemoveElement(string key);
         SFSDataType GetType(string key);
         object GetValue(string key);
         ByteArray ToBinary();
 
         bool GetBool(string key);
-        byte GetByte(string key);
-        short GetShort(string key);
         int GetInt(string key);
         long GetLong(string key);
-        float GetFloat(string key);
         double GetDouble(string key);
         string GetUtfString(string key);
-        bool[] GetBoolArray(string key);
         ByteArray GetByteArray(string key);
         int[] GetIntArray(string key);
         long[] GetLongArray(string key);
-        double[] GetDoubleArray(string key);
-        string[] GetUtfStringArray(string key);
         ISFSArray GetSFSArray(string key);
         ISFSObject GetSFSObject(string key);
 
         void PutBool(string key, bool val);
-        void PutByte(string key, byte val);
-        void PutShort(string key, short val);
         void PutInt(string key, int val);
         void PutLong(string key, long val);
-        void PutFloat(string key, float val);
         void PutDouble(string key, double val);
         void PutUtfString(string key, string val);
-        void PutBoolArray(string key, bool[] val);
         void PutByteArray(string key, ByteArray val);
         void PutIntArray(string key, int[] val);
         void PutLongArray(string key, long[] val);
-        void PutDoubleArray(string key, double[] val);
-        void PutUtfStringArray(string key, string[] val);
         void PutSFSArray(string key, ISFSArray val);
         void PutSFSObject(string key, ISFSObject val);
     }
@@ -78,21 +62,7 @@ namespace Sfs2X.Entities.Data
     public interface ISFSArray
     {
         int Size();
-
-        bool GetBool(int index);
-        int GetInt(int index);
-        long GetLong(int index);
-        double GetDouble(int index);
-        string GetUtfString(int index);
-        ISFSArray GetSFSArray(int index);
         ISFSObject GetSFSObject(int index);
-
-        void AddBool(bool val);
-        void AddInt(int val);
-        void AddLong(long val);
-        void AddDouble(double val);
-        void AddUtfString(string val);
-        void AddSFSArray(ISFSArray val);
         void AddSFSObject(ISFSObject val);
     }
 
@@ -123,7 +93,6 @@ namespace Sfs2X.Entities.Data
         public int Size() { return m_Keys.Count; }
         public bool ContainsKey(string key) { return m_Data.ContainsKey(key); }
         public string[] GetKeys() { return m_Keys.ToArray(); }
-        public void RemoveElement(string key) { if (m_Data.Remove(key)) m_Keys.Remove(key); }
         public SFSDataType GetType(string key) { return m_Data[key].Type; }
         public object GetValue(string key) { SFSDataWrapper w; return m_Data.TryGetValue(key, out w) ? w.Data : null; }
         public ByteArray ToBinary()
@@ -153,36 +122,24 @@ namespace Sfs2X.Entities.Data
         }
 
         public bool GetBool(string key) { return Get<bool>(key); }
-        public byte GetByte(string key) { return Get<byte>(key); }
-        public short GetShort(string key) { return Get<short>(key); }
         public int GetInt(string key) { return Get<int>(key); }
         public long GetLong(string key) { return Get<long>(key); }
-        public float GetFloat(string key) { return Get<float>(key); }
         public double GetDouble(string key) { return Get<double>(key); }
         public string GetUtfString(string key) { return Get<string>(key); }
-        public bool[] GetBoolArray(string key) { return Get<bool[]>(key); }
         public ByteArray GetByteArray(string key) { return Get<ByteArray>(key); }
         public int[] GetIntArray(string key) { return Get<int[]>(key); }
         public long[] GetLongArray(string key) { return Get<long[]>(key); }
-        public double[] GetDoubleArray(string key) { return Get<double[]>(key); }
-        public string[] GetUtfStringArray(string key) { return Get<string[]>(key); }
         public ISFSArray GetSFSArray(string key) { return Get<ISFSArray>(key); }
         public ISFSObject GetSFSObject(string key) { return Get<ISFSObject>(key); }
 
         public void PutBool(string key, bool val) { Put(key, SFSDataType.BOOL, val); }
-        public void PutByte(string key, byte val) { Put(key, SFSDataType.BYTE, val); }
-        public void PutShort(string key, short val) { Put(key, SFSDataType.SHORT, val); }
         public void PutInt(string key, int val) { Put(key, SFSDataType.INT, val); }
         public void PutLong(string key, long val) { Put(key, SFSDataType.LONG, val); }
-        public void PutFloat(string key, float val) { Put(key, SFSDataType.FLOAT, val); }
         public void PutDouble(string key, double val) { Put(key, SFSDataType.DOUBLE, val); }
         public void PutUtfString(string key, string val) { Put(key, SFSDataType.UTF_STRING, val); }
-        public void PutBoolArray(string key, bool[] val) { Put(key, SFSDataType.BOOL_ARRAY, val); }
         public void PutByteArray(string key, ByteArray val) { Put(key, SFSDataType.BYTE_ARRAY, val); }
         public void PutIntArray(string key, int[] val) { Put(key, SFSDataType.INT_ARRAY, val); }
         public void PutLongArray(string key, long[] val) { Put(key, SFSDataType.LONG_ARRAY, val); }
-        public void PutDoubleArray(string key, double[] val) { Put(key, SFSDataType.DOUBLE_ARRAY, val); }
-        public void PutUtfStringArray(string key, string[] val) { Put(key, SFSDataType.UTF_STRING_ARRAY, val); }
         public void PutSFSArray(string key, ISFSArray val) { Put(key, SFSDataType.SFS_ARRAY, val); }
         public void PutSFSObject(string key, ISFSObject val) { Put(key, SFSDataType.SFS_OBJECT, val); }
 
@@ -200,20 +157,8 @@ namespace Sfs2X.Entities.Data
         internal List<SFSDataWrapper> Items { get { return m_Data; } }
         internal void Add(SFSDataType type, object val) { m_Data.Add(new SFSDataWrapper(type, val)); }
 
-        public bool GetBool(int index) { return (bool)m_Data[index].Data; }
-        public int GetInt(int index) { return (int)m_Data[index].Data; }
-        public long GetLong(int index) { return (long)m_Data[index].Data; }
-        public double GetDouble(int index) { return (double)m_Data[index].Data; }
-        public string GetUtfString(int index) { return (string)m_Data[index].Data; }
-        public ISFSArray GetSFSArray(int index) { return (ISFSArray)m_Data[index].Data; }
         public ISFSObject GetSFSObject(int index) { return (ISFSObject)m_Data[index].Data; }
 
-        public void AddBool(bool val) { Add(SFSDataType.BOOL, val); }
-        public void AddInt(int val) { Add(SFSDataType.INT, val); }
-        public void AddLong(long val) { Add(SFSDataType.LONG, val); }
-        public void AddDouble(double val) { Add(SFSDataType.DOUBLE, val); }
-        public void AddUtfString(string val) { Add(SFSDataType.UTF_STRING, val); }
-        public void AddSFSArray(ISFSArray val) { Add(SFSDataType.SFS_ARRAY, val); }
         public void AddSFSObject(ISFSObject val) { Add(SFSDataType.SFS_OBJECT, val); }
 
         public override string ToString() { return SFSCodec.Dump(this); }
@@ -268,19 +213,13 @@ namespace Sfs2X.Entities.Data
             {
                 case SFSDataType.NULL: break;
                 case SFSDataType.BOOL: w.Write((byte)((bool)v.Data ? 1 : 0)); break;
-                case SFSDataType.BYTE: w.Write((byte)v.Data); break;
-                case SFSDataType.SHORT: w.Write((byte)((short)v.Data >> 8)); w.Write((byte)(short)v.Data); break;
                 case SFSDataType.INT: WriteI32(w, (int)v.Data); break;
                 case SFSDataType.LONG: WriteI64(w, (long)v.Data); break;
-                case SFSDataType.FLOAT: WriteI32(w, BitConverter.SingleToInt32Bits((float)v.Data)); break;
                 case SFSDataType.DOUBLE: WriteI64(w, BitConverter.DoubleToInt64Bits((double)v.Data)); break;
                 case SFSDataType.UTF_STRING: WriteStr(w, (string)v.Data); break;
-                case SFSDataType.BOOL_ARRAY: { bool[] a = (bool[])v.Data; WriteI32(w, a.Length); foreach (bool x in a) w.Write((byte)(x ? 1 : 0)); break; }
                 case SFSDataType.BYTE_ARRAY: { byte[] a = ((ByteArray)v.Data).Bytes; WriteI32(w, a.Length); w.Write(a); break; }
                 case SFSDataType.INT_ARRAY: { int[] a = (int[])v.Data; WriteI32(w, a.Length); foreach (int x in a) WriteI32(w, x); break; }
                 case SFSDataType.LONG_ARRAY: { long[] a = (long[])v.Data; WriteI32(w, a.Length); foreach (long x in a) WriteI64(w, x); break; }
-                case SFSDataType.DOUBLE_ARRAY: { double[] a = (double[])v.Data; WriteI32(w, a.Length); foreach (double x in a) WriteI64(w, BitConverter.DoubleToInt64Bits(x)); break; }
-                case SFSDataType.UTF_STRING_ARRAY: { string[] a = (string[])v.Data; WriteI32(w, a.Length); foreach (string x in a) WriteStr(w, x ?? ""); break; }
                 default: throw new InvalidOperationException("SFSObject: unsupported type " + v.Type);
             }
         }
@@ -331,19 +270,13 @@ namespace Sfs2X.Entities.Data
             {
                 case SFSDataType.NULL: return null;
                 case SFSDataType.BOOL: return r.ReadByte() != 0;
-                case SFSDataType.BYTE: return r.ReadByte();
-                case SFSDataType.SHORT: return (short)ReadU16(r);
                 case SFSDataType.INT: return ReadI32(r);
                 case SFSDataType.LONG: return ReadI64(r);
-                case SFSDataType.FLOAT: return BitConverter.Int32BitsToSingle(ReadI32(r));
                 case SFSDataType.DOUBLE: return BitConverter.Int64BitsToDouble(ReadI64(r));
                 case SFSDataType.UTF_STRING: return ReadStr(r);
-                case SFSDataType.BOOL_ARRAY: { n = ReadI32(r); bool[] a = new bool[n]; for (int i = 0; i < n; i++) a[i] = r.ReadByte() != 0; return a; }
                 case SFSDataType.BYTE_ARRAY: return new ByteArray(r.ReadBytes(ReadI32(r)));
                 case SFSDataType.INT_ARRAY: { n = ReadI32(r); int[] a = new int[n]; for (int i = 0; i < n; i++) a[i] = ReadI32(r); return a; }
                 case SFSDataType.LONG_ARRAY: { n = ReadI32(r); long[] a = new long[n]; for (int i = 0; i < n; i++) a[i] = ReadI64(r); return a; }
-                case SFSDataType.DOUBLE_ARRAY: { n = ReadI32(r); double[] a = new double[n]; for (int i = 0; i < n; i++) a[i] = BitConverter.Int64BitsToDouble(ReadI64(r)); return a; }
-                case SFSDataType.UTF_STRING_ARRAY: { n = ReadI32(r); string[] a = new string[n]; for (int i = 0; i < n; i++) a[i] = ReadStr(r); return a; }
                 case SFSDataType.SFS_ARRAY: return ReadArrayBody(r);
                 case SFSDataType.SFS_OBJECT: return ReadObjectBody(r);
                 default: throw new InvalidDataException("SFSObject: unknown type " + t);

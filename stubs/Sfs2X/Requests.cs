@@ -17,11 +17,11 @@ namespace Sfs2X.Requests
     {
         private readonly string m_User, m_Password, m_Zone;
 
-        public LoginRequest(string userName, string password = "", string zoneName = null)
+        public LoginRequest(string userName, string password, string zoneName)
         {
-            m_User = userName ?? "";
-            m_Password = password ?? "";
-            m_Zone = zoneName ?? "";
+            m_User = userName;
+            m_Password = password;
+            m_Zone = zoneName;
         }
 
         public ISFSObject GetMessage()
@@ -39,10 +39,10 @@ namespace Sfs2X.Requests
     {
         private readonly string m_Name, m_Password;
 
-        public JoinRoomRequest(string name, string password = null)
+        public JoinRoomRequest(string name, string password)
         {
             m_Name = name;
-            m_Password = password ?? "";
+            m_Password = password;
         }
 
         public ISFSObject GetMessage()
@@ -88,7 +88,7 @@ namespace Sfs2X.Requests
         public ExtensionRequest(string extCmd, ISFSObject parameters, Room room = null)
         {
             m_Cmd = extCmd;
-            m_Params = parameters ?? SFSObject.NewInstance();
+            m_Params = parameters;
             m_Room = room;
         }
 

@@ -12,9 +12,9 @@ using Sfs2X.Requests;
 namespace Sfs2X
 {
     /// <summary>
-    /// A reader thread turns server messages into events. In ThreadSafeMode (the default) they wait in a
-    /// queue until ProcessEvents, which applies them (MySelf, LastJoinedRoom, room variables) and calls
-    /// the listeners in registration order on the caller's thread.
+    /// A reader thread turns server messages into events. They wait in a queue until ProcessEvents,
+    /// which applies them (LastJoinedRoom, room variables) and calls the listeners in registration
+    /// order on the caller's thread.
     /// </summary>
     public class SmartFox
     {
@@ -27,20 +27,14 @@ namespace Sfs2X
         private volatile bool m_Connected;
         private int m_Generation;
 
-        public SmartFox() : this(false) { }
-
         public SmartFox(bool debug)
         {
             Debug = debug;
-            ThreadSafeMode = true;
         }
 
         public bool Debug { get; set; }
-        public bool ThreadSafeMode { get; set; }
         public bool IsConnected { get { return m_Connected; } }
-        public User MySelf { get; private set; }
         public Room LastJoinedRoom { get; private set; }
-        public string CurrentZone { get; private set; }
 
         public void AddEventListener(string eventType, EventListenerDelegate listener)
         {
@@ -59,11 +53,6 @@ namespace Sfs2X
                 List<EventListenerDelegate> list;
                 if (m_Listeners.TryGetValue(eventType, out list)) list.Remove(listener);
             }
-        }
-
-        public void RemoveAllEventListeners()
-        {
-            lock (m_Listeners) m_Listeners.Clear();
         }
 
         /// <summary>Connects in the background; CONNECTION {success} tells the outcome.</summary>
@@ -130,11 +119,6 @@ namespace Sfs2X
 
         private void Post(Action a)
         {
-            if (!ThreadSafeMode)
-            {
-                a();
-                return;
-            }
             lock (m_Queue) m_Queue.Enqueue(a);
         }
 
@@ -176,9 +160,7 @@ namespace Sfs2X
 
         private void Lost(string reason)
         {
-            MySelf = null;
             LastJoinedRoom = null;
-            CurrentZone = null;
             m_Rooms.Clear();
             Dispatch(SFSEvent.CONNECTION_LOST, new Dictionary<string, object> { { "reason", reason } });
         }
@@ -195,7 +177,7 @@ namespace Sfs2X
             {
                 client.Close();
                 Log("Connection failed: " + e.Message);
-                Post(() => Dispatch(SFSEvent.CONNECTION, new Dictionary<string, object> { { "success", false }, { "errorMessage", e.Message } }));
+                Post(() => Dispatch(SFSEvent.CONNECTION, new Dictionary<string, object> { { "success", false } }));
                 return;
             }
             NetworkStream stream;
@@ -244,15 +226,7 @@ namespace Sfs2X
             string a = m.GetUtfString("a");
             if (a == Wire.LOGIN)
             {
-                if (m.GetBool("ok"))
-                    Post(() =>
-                    {
-                        MySelf = new User(m.GetInt("id"), m.GetUtfString("u"), true);
-                        CurrentZone = m.GetUtfString("z");
-                        Dispatch(SFSEvent.LOGIN, new Dictionary<string, object> { { "user", MySelf }, { "data", m.GetSFSObject("d") }, { "zone", CurrentZone } });
-                    });
-                else
-                    Post(() => Dispatch(SFSEvent.LOGIN_ERROR, new Dictionary<string, object> { { "errorMessage", m.GetUtfString("e") }, { "errorCode", (short)0 } }));
+                Post(() => Dispatch(SFSEvent.LOGIN, new Dictionary<string, object> { { "data", m.GetSFSObject("d") } }));
             }
             else if (a == Wire.JOIN)
             {
@@ -263,7 +237,7 @@ namespace Sfs2X
                         Dispatch(SFSEvent.ROOM_JOIN, new Dictionary<string, object> { { "room", LastJoinedRoom } });
                     });
                 else
-                    Post(() => Dispatch(SFSEvent.ROOM_JOIN_ERROR, new Dictionary<string, object> { { "errorMessage", m.GetUtfString("e") }, { "errorCode", (short)0 } }));
+                    Post(() => Dispatch(SFSEvent.ROOM_JOIN_ERROR, new Dictionary<string, object> { { "errorMessage", m.GetUtfString("e") } }));
             }
             else if (a == Wire.FIND)
             {
@@ -280,20 +254,12 @@ namespace Sfs2X
                 Post(() =>
                 {
                     Room r;
-                    if (!m_Rooms.TryGetValue(m.GetInt("r"), out r)) return;
-                    List<string> changed = Wire.ReadVariables(m.GetSFSObject("v"), r);
-                    Dispatch(SFSEvent.ROOM_VARIABLES_UPDATE, new Dictionary<string, object> { { "room", r }, { "changedVars", changed } });
+                    if (m_Rooms.TryGetValue(m.GetInt("r"), out r)) Wire.ReadVariables(m.GetSFSObject("v"), r);
                 });
             }
             else if (a == Wire.EXT)
             {
-                Post(() =>
-                {
-                    Dictionary<string, object> args = new Dictionary<string, object> { { "cmd", m.GetUtfString("c") }, { "params", m.GetSFSObject("p") } };
-                    Room r;
-                    if (m.GetInt("r") >= 0 && m_Rooms.TryGetValue(m.GetInt("r"), out r)) args["room"] = r;
-                    Dispatch(SFSEvent.EXTENSION_RESPONSE, args);
-                });
+                Post(() => Dispatch(SFSEvent.EXTENSION_RESPONSE, new Dictionary<string, object> { { "cmd", m.GetUtfString("c") }, { "params", m.GetSFSObject("p") } }));
             }
             else Log("Unknown message: " + m);
         }

@@ -4,8 +4,8 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
+	public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum NetworkReachability { ReachableViaLocalAreaNetwork = 2 }
 
 	public static partial class Application
 	{
@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 		public static string dataPath { get { return Path.Combine(AppContext.BaseDirectory.TrimEnd('/', '\\'), "Data"); } }
-		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
 		// The scene is replaced at the end of the current frame.
 		public static void LoadLevel(string name) { Engine.s_PendingScene = name; }
@@ -47,26 +46,17 @@ namespace UnityEngine
 	{
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float timeScale { get; set; } = 1;
 		public static int frameCount { get; private set; }
-		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-		static System.Diagnostics.Stopwatch s_Clock = System.Diagnostics.Stopwatch.StartNew();
 
 		internal static void Advance(float dt)
 		{
-			dt = Math.Min(dt, 1f / 3);
-			unscaledDeltaTime = dt;
-			unscaledTime += dt;
-			deltaTime = dt * timeScale;
+			deltaTime = Math.Min(dt, 1f / 3);
 			time += deltaTime;
 			frameCount++;
 		}
 		internal static void Reset()
 		{
-			time = deltaTime = unscaledTime = unscaledDeltaTime = 0;
-			timeScale = 1;
+			time = deltaTime = 0;
 			frameCount = 0;
 		}
 	}
@@ -74,10 +64,7 @@ namespace UnityEngine
 	public static partial class Debug
 	{
 		public static void Log(object message) { Console.Out.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.Out.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Out.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception ex) { Console.Out.WriteLine("Exception: " + ex); }
 	}
 
@@ -85,9 +72,8 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static bool fullScreen { get; set; }
 		public static int sleepTimeout { get; set; } = -2;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
+		public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
 	}
 
 	public static partial class SystemInfo

@@ -13,5 +13,4 @@ namespace UnityEngine
 	public sealed partial class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Class)] public sealed partial class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed partial class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed partial class HideInInspector : Attribute { }
 }

@@ -12,18 +12,12 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
-		public void SendMessage(string methodName) { m_GameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
+		public void SendMessage(string methodName, object value) { m_GameObject.SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 	}
 
 	public partial class Behaviour : Component
@@ -52,10 +46,7 @@ namespace UnityEngine
 		{
 			m_Invokes.Add(new InvokeEntry { name = methodName, time = Time.time + Math.Max(0f, time), rate = repeatRate });
 		}
-		public void CancelInvoke() { m_Invokes.Clear(); }
 		public void CancelInvoke(string methodName) { m_Invokes.RemoveAll(e => e.name == methodName); }
-		public bool IsInvoking() { return m_Invokes.Count > 0; }
-		public bool IsInvoking(string methodName) { return m_Invokes.Exists(e => e.name == methodName); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{

@@ -12,20 +12,17 @@ namespace UnityEngine
 		public float orthographicSize = 5;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
-		// The camera tagged MainCamera, else the first enabled one.
+		// The first enabled camera.
 		public static Camera main
 		{
 			get
 			{
-				Camera first = null;
 				foreach (GameObject go in Engine.LiveObjects())
 				{
 					var c = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
-					if (c == null || !c.enabled) continue;
-					if (go.tag == "MainCamera") return c;
-					if (first == null) first = c;
+					if (c != null && c.enabled) return c;
 				}
-				return first;
+				return null;
 			}
 		}
 		// No projection: screen coordinates are the camera's local coordinates.
@@ -38,13 +35,8 @@ namespace UnityEngine
 		bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 	}
-	public partial class BoxCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-	}
+	public partial class BoxCollider : Collider { }
 	public partial class Collider2D : Behaviour { }
-	public partial class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; }
 
 	public partial class Renderer : Component
 	{
@@ -52,19 +44,10 @@ namespace UnityEngine
 		[NonSerialized] bool m_Instanced;
 		bool m_Enabled = true;
 		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-		public Material sharedMaterial
-		{
-			get { return m_Shared.Length > 0 ? m_Shared[0] : null; }
-			set { m_Shared = new[] { value }; m_Instanced = false; }
-		}
-		public Material[] sharedMaterials { get { return (Material[])m_Shared.Clone(); } set { m_Shared = (Material[])value.Clone(); m_Instanced = false; } }
+		public Material[] sharedMaterials { set { m_Shared = (Material[])value.Clone(); m_Instanced = false; } }
 		// As Unity: the first access gives this renderer its own copies of the materials.
-		public Material material
-		{
-			get { Instance(); return sharedMaterial; }
-			set { sharedMaterial = value; m_Instanced = true; }
-		}
-		public Material[] materials { get { Instance(); return sharedMaterials; } set { sharedMaterials = value; m_Instanced = true; } }
+		public Material material { get { Instance(); return m_Shared[0]; } }
+		public Material[] materials { get { Instance(); return (Material[])m_Shared.Clone(); } }
 		void Instance()
 		{
 			if (m_Instanced) return;
@@ -77,10 +60,7 @@ namespace UnityEngine
 	public partial class MeshRenderer : Renderer { }
 	public partial class SkinnedMeshRenderer : Renderer { }
 
-	public partial class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
-	}
+	public partial class Shader : Object { }
 
 	public partial class Material : Object
 	{
@@ -94,18 +74,16 @@ namespace UnityEngine
 			m_Props = new Dictionary<string, object>(source.m_Props);
 		}
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { get { return m_Props.TryGetValue("_MainTex", out object v) ? (Texture)v : null; } set { m_Props["_MainTex"] = value; } }
 		public Color GetColor(string name) { return m_Props.TryGetValue(name, out object v) ? (Color)v : Color.white; }
 		public void SetColor(string name, Color value) { m_Props[name] = value; }
-		public Texture GetTexture(string name) { return m_Props.TryGetValue(name, out object v) ? (Texture)v : null; }
-		public void SetTexture(string name, Texture value) { m_Props[name] = value; }
 	}
 
 	public partial class Texture : Object
 	{
 		internal int m_Width, m_Height;
-		public virtual int width { get { return m_Width; } set { m_Width = value; } }
-		public virtual int height { get { return m_Height; } set { m_Height = value; } }
+		public int width { get { return m_Width; } }
+		public int height { get { return m_Height; } }
 	}
 
 	public partial class Texture2D : Texture
@@ -142,7 +120,6 @@ namespace UnityEngine
 		readonly Dictionary<string, int> m_Ints = new Dictionary<string, int>();
 		public void StopPlayback() { }
 		public void SetInteger(string name, int value) { m_Ints[name] = value; }
-		public int GetInteger(string name) { return m_Ints.TryGetValue(name, out int v) ? v : 0; }
 	}
 
 	public partial class AudioClip : Object { }
@@ -150,9 +127,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop, mute;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = clip != null; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip c) { }
 	}
 }

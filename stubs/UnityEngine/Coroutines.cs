@@ -38,7 +38,6 @@ namespace UnityEngine
 				case WaitForSeconds _: return Time.time >= m_Until;
 				case AsyncOperation op: return op.isDone;
 				case WWW www: return www.isDone;
-				case Coroutine co: return co.m_Done;
 				default: return true;
 			}
 		}
@@ -61,7 +60,6 @@ namespace UnityEngine
 				}
 				object cur = top.Current;
 				if (cur is IEnumerator nested) { m_Stack.Push(nested); continue; }
-				if (cur is Coroutine co && co.m_Done) continue;
 				m_Wait = cur;
 				m_Frame = Time.frameCount;
 				if (cur is WaitForSeconds w) m_Until = Time.time + w.m_Seconds;
@@ -83,16 +81,17 @@ namespace UnityEngine
 	}
 
 	// Downloads with HttpClient in the background; isDone once the answer (or the error) is in.
-	public partial class WWW : IDisposable
+	public partial class WWW
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 		readonly Task m_Task;
+		readonly string m_Url;
 		byte[] m_Bytes;
 		string m_Error;
 
 		public WWW(string url)
 		{
-			this.url = url;
+			m_Url = url;
 			m_Task = Task.Run(async () =>
 			{
 				try
@@ -105,23 +104,16 @@ namespace UnityEngine
 			});
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1 : 0; } }
-		public string error { get { return isDone ? m_Error : null; } }
-		public byte[] bytes { get { Wait(); return m_Bytes; } }
-		public string text { get { Wait(); return m_Bytes == null ? "" : System.Text.Encoding.UTF8.GetString(m_Bytes); } }
 		// Null when the download failed or is not a PNG/JPEG image; named after the URL.
 		public Texture2D texture
 		{
 			get
 			{
-				byte[] b = bytes;
-				var t = new Texture2D(2, 2) { name = url };
-				return m_Error == null && t.LoadImage(b) ? t : null;
+				try { m_Task.Wait(); } catch (Exception) { }
+				var t = new Texture2D(2, 2) { name = m_Url };
+				return m_Error == null && t.LoadImage(m_Bytes) ? t : null;
 			}
 		}
-		void Wait() { try { m_Task.Wait(); } catch (Exception) { } }
-		public void Dispose() { }
 	}
 }

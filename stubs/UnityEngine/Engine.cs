@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		internal static readonly List<KeyValuePair<Object, float>> s_DestroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
-		internal static readonly List<string> s_SceneOrder = new List<string>();
 		internal static bool s_Building;
 		internal static string s_PendingScene;
 		internal static AsyncOperation s_PendingOp;

@@ -29,11 +29,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
 		// Instantiate: deep copy of a GameObject subtree; references inside it point at the copies.
-		public static Object Instantiate(Object original) { return Clone(original, false, default, default); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone(original, true, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, false, default, default); }
-
-		static Object Clone(Object original, bool place, Vector3 pos, Quaternion rot)
+		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -48,7 +44,6 @@ namespace UnityEngine
 			GameObject root = Cloner.CopyTree(srcGo, null, map);
 			root.m_Name = srcGo.m_Name + "(Clone)";
 			Cloner.CopyFields(map);
-			if (place) { root.transform.position = pos; root.transform.rotation = rot; }
 			GameObject.Sync(root);
 			return map[original];
 		}
@@ -59,23 +54,21 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.s_DestroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (go != null) go.transform.root.gameObject.m_DontDestroy = true;
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
-		public static Object[] FindObjectsOfType(Type type)
+		public static T[] FindObjectsOfType<T>() where T : Object
 		{
-			var list = new List<Object>();
+			var list = new List<T>();
 			foreach (GameObject go in Engine.LiveObjects())
 			{
 				if (!go.activeInHierarchy) continue;
-				if (type.IsInstanceOfType(go)) list.Add(go);
+				if (go is T g) list.Add(g);
 				foreach (Component c in go.m_Components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)) list.Add(c);
+					if (c is T t && (!(c is Behaviour b) || b.enabled)) list.Add(t);
 			}
 			return list.ToArray();
 		}
@@ -90,7 +83,6 @@ namespace UnityEngine
 			var go = new GameObject(src.m_Name, true);
 			go.m_ActiveSelf = src.m_ActiveSelf;
 			go.layer = src.layer;
-			go.tag = src.tag;
 			map[src] = go;
 			Transform st = src.transform, t = go.transform;
 			map[st] = t;

@@ -14,7 +14,6 @@ namespace UnityEngine
 	public static partial class Player
 	{
 		internal static bool s_Quit;
-		static readonly HashSet<GameObject> s_Prefabs = new HashSet<GameObject>();
 		static int s_HeldButton = -1;
 
 		public static bool HasQuit { get { return s_Quit; } }
@@ -23,7 +22,6 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action build)
 		{
-			if (!Engine.s_Scenes.ContainsKey(name)) Engine.s_SceneOrder.Add(name);
 			Engine.s_Scenes[name] = build;
 		}
 
@@ -31,7 +29,6 @@ namespace UnityEngine
 		public static void Prefab(GameObject root)
 		{
 			root.m_Asset = true;
-			s_Prefabs.Add(root);
 		}
 
 		// Destroys everything and forgets the scenes and the engine's state.
@@ -42,11 +39,9 @@ namespace UnityEngine
 			Engine.s_Behaviours.Clear();
 			Engine.s_DestroyQueue.Clear();
 			Engine.s_Scenes.Clear();
-			Engine.s_SceneOrder.Clear();
 			Engine.s_PendingScene = null;
 			Engine.s_PendingOp = null;
 			Engine.s_Building = false;
-			s_Prefabs.Clear();
 			s_Quit = false;
 			s_HeldButton = -1;
 			Application.s_LoadedLevelName = "";
@@ -165,9 +160,7 @@ namespace UnityEngine
 					yield return 0;
 					if (cmd == "type")
 					{
-						string text = w.Length > 2 ? w[2] : "";
-						Input.typedText = text;
-						Input.inputString = text;
+						Input.typedText = w.Length > 2 ? w[2] : "";
 						yield return 0;
 					}
 					break;

@@ -51,7 +51,7 @@ namespace UnityEngine
 			return sb.ToString();
 		}
 
-		public static void Save()
+		static void Save()
 		{
 			var sb = new StringBuilder();
 			foreach (var kv in Values)

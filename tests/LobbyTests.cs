@@ -21,14 +21,11 @@ namespace Tests
 				GameServer.Account a = Stored (h, "小红");
 				a.SEX = "女";
 				a.GoldTest = 300;
-				a.Experience = 1234;
 				h.Login (a.AccountName);
 				Assert.True (h.WaitFor (() => Text ("PlayerInfo/LabelNickname") == "小红"), h.Show ());
 				Assert.Equal ("5000", Text ("PlayerInfo/LabelGold"));
 				Assert.Equal ("300", Text ("PlayerInfo/LabelGoldTest"));
 				Assert.Equal ("头像-女", Get<UISprite> ("PlayerInfo/SpriteHead").spriteName);
-				Assert.Equal ("2", Text ("PlayerInfo/LabelLevel"));
-				Assert.Equal ("234/2000", Text ("PlayerInfo/LabelExp"));
 			}
 		}
 
@@ -56,7 +53,7 @@ namespace Tests
 		[Fact]
 		public void RegistrationChecksEachFieldAndLogsIn ()
 		{
-			using (Harness h = new Harness ())
+			using (Harness h = new Harness (o => o.StartExperience = 2600))
 			{
 				GameServer.Account taken = Stored (h);
 				h.ToLoginBox ();
@@ -88,6 +85,8 @@ namespace Tests
 				Assert.Equal (RegiestBox.m_RegiestSource, a.Source);
 				Assert.True (h.WaitFor (() => !Active ("LoginBox") && !Active ("RegiestBox")), h.Show ());
 				Assert.Equal ("新人", Text ("PlayerInfo/LabelNickname"));
+				Assert.Equal ("2", Text ("PlayerInfo/LabelLevel"));
+				Assert.Equal ("1600/2000", Text ("PlayerInfo/LabelExp"));
 			}
 		}
 

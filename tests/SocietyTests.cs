@@ -379,17 +379,16 @@ namespace Tests
 			using (Harness h = new Harness ())
 			{
 				GameServer.Guild g = Guild (h, "龙之公会", 1000);
-				GameServer.Account a = Stored (h, "成员", g, 50000);
-				a.CanDown = 25000;
+				GameServer.Account a = Stored (h, "成员", g, 35000);
 				Open (h, a);
 				h.Command ("click SocietyInfoPage/ButtonDonation");
 				h.Command ("wait 0.1");
 				Assert.Equal ("龙之公会", Text ("SocietyDonationBox/LabelName"));
-				Assert.Equal ("20000", Text ("SocietyDonationBox/InputGold"));
+				Assert.Equal ("30000", Text ("SocietyDonationBox/InputGold"));
 				h.Command ("click SocietyDonationBox/ButtonAdd");
 				Assert.Equal ("10000", Text ("SocietyDonationBox/InputGold"));
 				h.Command ("click SocietyDonationBox/ButtonMinus");
-				Assert.Equal ("20000", Text ("SocietyDonationBox/InputGold"));
+				Assert.Equal ("30000", Text ("SocietyDonationBox/InputGold"));
 				string[][] cases = {
 					new[] { "5000", "123456", "捐款不能少于10000金币." },
 					new[] { "10000", "12", "请输入正确的二级密码." },
@@ -407,10 +406,10 @@ namespace Tests
 				h.Command ("click SocietyDonationBox/ButtonOK");
 				Assert.Equal ("成功向公会捐献10000金币。", Ok (h));
 				Assert.False (Active ("SocietyDonationBox"));
-				Assert.Equal (40000, a.Gold);
+				Assert.Equal (25000, a.Gold);
 				Assert.Equal (11000, g.Gold);
 				Assert.Single (a.Mailbox);
-				Assert.True (h.WaitFor (() => Text ("PlayerInfo/LabelGold") == "40000"), h.Show ());
+				Assert.True (h.WaitFor (() => Text ("PlayerInfo/LabelGold") == "25000"), h.Show ());
 			}
 		}
 	}

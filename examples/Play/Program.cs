@@ -15,6 +15,8 @@ namespace Play
 					Scenes.Port = int.Parse (args [i + 1]);
 				}
 			}
+			// the game's desktop build: GameInstall offers the update box on this player
+			Application.platform = RuntimePlatform.WindowsPlayer;
 			Scenes.RegisterAll ();
 			Player.Run ("Install", Console.In);
 		}

@@ -45,7 +45,6 @@ namespace GameServer
         public string Source = "";
         public double Gold;
         public double GoldTest;
-        public double CanDown;
         public long Experience;
         public readonly List<Mail> Mailbox = new List<Mail>();
 
@@ -63,7 +62,8 @@ namespace GameServer
             o.PutUtfString("Phone", Phone);
             o.PutDouble("Gold", Gold);
             o.PutDouble("GoldTest", GoldTest);
-            o.PutDouble("CanDown", CanDown);
+            // what the player can give the guild: the gold
+            o.PutDouble("CanDown", Gold);
             o.PutLong("Experience", Experience);
             return o;
         }

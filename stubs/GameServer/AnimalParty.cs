@@ -111,6 +111,8 @@ namespace GameServer
                         m.PutLong("ANIMAL_PARTY_RUN_BOX", r.RunBox);
                     }
                     r.Countdown = o.BetSeconds;
+                    // the first countdown a step later, after the client's refresh of the shown gold
+                    seconds = o.CountdownSeconds;
                     break;
                 case "STATE_BET_WAITING":
                     seconds = o.BetWaitingSeconds;

@@ -12,6 +12,8 @@ namespace GameServer
         public double StartGold { get; set; } = 5000;
         /// <summary>Test gold of a new player.</summary>
         public double StartGoldTest { get; set; } = 0;
+        /// <summary>Experience of a new player.</summary>
+        public long StartExperience { get; set; } = 0;
     }
 
     public partial class Server
@@ -60,6 +62,7 @@ namespace GameServer
             a.Source = data.GetUtfString("RegistrationSource") ?? "";
             a.Gold = Options.StartGold;
             a.GoldTest = Options.StartGoldTest;
+            a.Experience = Options.StartExperience;
             LogIn(s, a, "GAME_CLIENT_REGIEST", "注册成功。");
             RollingMessage(string.Format("欢迎新玩家[{0}]加入游戏！", a.Nickname));
         }

@@ -214,7 +214,6 @@ namespace GameServer
                 : value <= 0 || value > a.Gold ? "金币不足，请及时充值." : null;
             if (Refused(s, "SOCIETY_DONATION", error)) return;
             a.Gold -= value;
-            a.CanDown = Math.Max(0, Math.Min(a.CanDown - value, a.Gold));
             g.Gold += value;
             SendMail(a, g.Name, string.Format("您向公会捐献了{0}金币。", value));
             Account captain = FindAccount(g.CaptainID);

@@ -614,15 +614,15 @@ public class AnimalPartyBetManager : NetworkListener
 
         long betCount = CountAllBets();
 
-        // The displayed gold is the start gold minus all current bets, so it can go negative when
-        // the bets are more than the gold.
+        // The displayed gold is the start gold minus all current bets, and 0 when the bets are more
+        // than the gold.
         m_PlayerInfo.GoldCount = StartGold - betCount;
 
         CheckAutoBetButton();
 
         if (m_PlayerInfo.GoldCount < 0)
         {
-            UpdateCurrBets();
+            m_PlayerInfo.GoldCount = 0;
         }
 
         Debug.Log(Time.time.ToString() + "-当前押注状态:" + CanAddBet);

@@ -62,6 +62,7 @@ public class AnimalPartyBigThreeRoot : MonoBehaviour
 
     public void StopRunning()
     {
+        CancelInvoke("CreateRunEffect");
         if (m_EffectObject != null)
         {
             MyHelpTools.ToDoDestroy(m_EffectObject);

@@ -148,8 +148,8 @@ public class AnimalPartyClearingManager : NetworkListener
         m_IsOpen = true;
         GameAudioManager.Instance.PlayerBackground(2, false);
         m_ScoreNumber.Score = m_UserWinValue;
-        // The payout is moved over in ten equal steps. For example, a win of 1005 gives steps of
-        // 100; after ten steps the label shows 5 and only 1000 has been added to the balance.
+        // The payout is moved over in ten equal steps, and the last tick moves the rest. For
+        // example, a win of 1005 gives steps of 100 and a last tick of 105.
         m_RunningScoreValue = m_ScoreNumber.Score / 10;
         TweenPosition tp = TweenPosition.Begin(m_PlaneRoot, 1.5f, Vector3.down * 496f);
         tp.method = UITweener.Method.EaseInOut;
@@ -214,9 +214,11 @@ public class AnimalPartyClearingManager : NetworkListener
             m_PlayerInfo.GoldCount += m_RunningScoreValue;
         }
         // The count stops after ten ticks whether or not steps were taken, which matches the ten
-        // steps set in StartShowClearing.
+        // steps set in StartShowClearing; what the steps left over goes in at the last one.
         if (m_RunningScoreCount >= 10)
         {
+            m_PlayerInfo.GoldCount += m_ScoreNumber.Score;
+            m_ScoreNumber.Score = 0;
             CancelInvoke("RunningScore");
         }
     }

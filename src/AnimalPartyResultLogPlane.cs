@@ -71,7 +71,7 @@ public class AnimalPartyResultLogPlane : MonoBehaviour
     }
 
     /// <summary>
-    /// Drops any existing rows first, so a repeated sync does not pile up entries.
+    /// Drops any existing rows and queued results first, so a repeated sync does not pile up entries.
     /// </summary>
     void SetStartLog(ISFSArray _log_list)
     {
@@ -80,6 +80,9 @@ public class AnimalPartyResultLogPlane : MonoBehaviour
             MyHelpTools.ToDoDestroy(item.gameObject);
         }
         m_ItemList.Clear();
+        // The history holds the queued results too, and a running shift's callback goes with its
+        // row.
+        m_TempResultList.Clear();
 
         if (_log_list.Size() > 0)
         {

@@ -57,6 +57,7 @@ public class AnimalPartySceneEdgeLights : MonoBehaviour
         m_IsColorAll = _all;
         m_CurrType = (int)_type;
         m_ColorIndex = 0;
+        this.CancelInvoke("ChangeColors");
         this.InvokeRepeating("ChangeColors", 0.1f, m_ChangeTime);
     }
 

@@ -65,7 +65,7 @@ public class AnimalPartyUIManager : NetworkListener
     {
         if (Input.GetKeyUp(KeyCode.Home)
             || Input.GetKeyUp(KeyCode.Menu)
-            || Input.GetKey(KeyCode.Escape))
+            || Input.GetKeyDown(KeyCode.Escape))
         {
             UIViewportManager.Instance.MessageBox("您确定要返回游戏大厅吗？", new EventDelegate(ExitGameYes), new EventDelegate(ExitGameNo));
         }

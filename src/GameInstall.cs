@@ -62,8 +62,13 @@ public class GameInstall : MonoBehaviour {
 					ipAdr=m_HostMobile;
 				}else{
 
-					IPAddress[] ip = Dns.GetHostAddresses(m_HostMobile);
-					ipAdr=ip[0].ToString();
+					try{
+						IPAddress[] ip = Dns.GetHostAddresses(m_HostMobile);
+						ipAdr=ip[0].ToString();
+					}catch(SocketException){
+						// Unresolved: the connection tries the name and reports the failure.
+						ipAdr=m_HostMobile;
+					}
 				}
 			}else{
 
@@ -71,8 +76,12 @@ public class GameInstall : MonoBehaviour {
 					ipAdr=m_HostPC;
 				}else{
 
-					IPAddress[] ip = Dns.GetHostAddresses(m_HostPC)  ;
-					ipAdr=ip[0].ToString();
+					try{
+						IPAddress[] ip = Dns.GetHostAddresses(m_HostPC)  ;
+						ipAdr=ip[0].ToString();
+					}catch(SocketException){
+						ipAdr=m_HostPC;
+					}
 				}
 			
 
@@ -249,7 +258,7 @@ public class GameInstall : MonoBehaviour {
 
 	void OnUpdateVersionOk()
 	{
-		if (m_VersionUrl.Contains ("http://")) {
+		if (m_VersionUrl.Contains ("://")) {
 			Application.OpenURL (System.Uri.EscapeUriString (m_VersionUrl));
 		} else {
 			Application.OpenURL (System.Uri.EscapeUriString ("http://"+m_VersionUrl));

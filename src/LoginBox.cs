@@ -26,7 +26,7 @@ public class LoginBox : UIViewportItem {
 			m_InputAccount.value=PlayerPrefs.GetString("Account");
 		}
 
-		if (m_ToggleKeep.value) {
+		if (m_ToggleKeep != null && m_ToggleKeep.value) {
 			m_InputPassword.value=PlayerPrefs.GetString("Password","Password");
 		}
 
@@ -95,7 +95,7 @@ public class LoginBox : UIViewportItem {
 				
 				PlayerPrefs.SetString("Account",m_InputAccount.value.Replace("\n","").Replace(" ","").Replace("\t","").Replace("\r", ""));
 
-				if(m_ToggleKeep.value){
+				if(m_ToggleKeep != null && m_ToggleKeep.value){
 					PlayerPrefs.SetString("Password",m_InputPassword.value.Replace("\n","").Replace(" ","").Replace("\t","").Replace("\r", ""));
 				}
 				

@@ -71,9 +71,8 @@ public class MainMenuManager : NetworkListener
     }
     void Update()
     {
-        // Escape is read with GetKey, so it is true every frame it is held and can open more than
-        // one box.
-        if (Input.GetKeyUp(KeyCode.Home) || Input.GetKeyUp(KeyCode.Break) || Input.GetKey(KeyCode.Escape))
+        // Escape counts once per press, so holding it opens one box.
+        if (Input.GetKeyUp(KeyCode.Home) || Input.GetKeyUp(KeyCode.Break) || Input.GetKeyDown(KeyCode.Escape))
         {
             UIViewportManager.Instance.MessageBox("您确定要退出游戏吗？", new EventDelegate(ExitGameYes), new EventDelegate(ExitGameNo));
         }

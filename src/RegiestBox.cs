@@ -23,11 +23,11 @@ public class RegiestBox : UIViewportItem {
 	
 	public void OnButtonOK(){
 	
-		if (m_InputAccount.value.Length<6) {
+		if (m_InputAccount.value.Replace("\n","").Replace(" ","").Replace("\t","").Replace("\r", "").Length<6) {
 			UIViewportManager.Instance.MessageBox ("您的帐号不能低于6位字母或数字!", null);
 			return;
 		}
-		if (string.IsNullOrEmpty (m_InputNickname.value)) {
+		if (string.IsNullOrEmpty (m_InputNickname.value.Replace("\n","").Replace(" ","").Replace("\t","").Replace("\r", ""))) {
 			UIViewportManager.Instance.MessageBox ("您的昵称不能为空,请重新输入!", null);
 			return;
 		}
@@ -37,7 +37,7 @@ public class RegiestBox : UIViewportItem {
 			return;
 		}
 
-		if (m_InputPassword1.value.Length<6) {
+		if (m_InputPassword1.value.Replace("\n","").Replace(" ","").Replace("\t","").Replace("\r", "").Length<6) {
 			UIViewportManager.Instance.MessageBox ("您的密码不能低于6位字母或数字!", null);
 			return;
 		}

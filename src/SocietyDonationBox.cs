@@ -91,7 +91,7 @@ public class SocietyDonationBox : UIViewportItem
         // cap.
         if (m_CurrGoldValue <= SmartFoxConnection.Instance.SelfData.GetDouble(ParamKey.USER_GOLD))
         {
-            m_InputPassword2.value.Trim();
+            m_InputPassword2.value = m_InputPassword2.value.Trim();
             ISFSObject _SendObj = SFSObject.NewInstance();
             _SendObj.PutUtfString(ParamKey.USER_PASSWORD_2, m_InputPassword2.value);
             _SendObj.PutUtfString("Name", MainMenuSocietyBox.SelfSociety.GetUtfString("Name"));

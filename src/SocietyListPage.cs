@@ -88,8 +88,9 @@ public class SocietyListPage : SocietyPageBase
 				int  page  = outData.GetInt("Page");
 				int  items = outData.GetInt("Items");
 				long count = outData.GetLong("Count");
-				// Example: count 40, items 16 gives 40 / 16 + 1 = 3 pages (integer division).
-				m_MaxPage = (int)(count / items + 1);
+				// Example: count 40, items 16 gives 39 / 16 + 1 = 3 pages (integer division), and
+				// count 32 gives 2.
+				m_MaxPage = (int)((count - 1) / items + 1);
 				
 				m_ButtonLast.isEnabled = (page > 1);
 				m_ButtonNext.isEnabled = (page < m_MaxPage);
@@ -108,6 +109,13 @@ public class SocietyListPage : SocietyPageBase
 					item.SetData(socByte);
 					m_SocietyList.Add(item);
 				}
+			}
+			else
+			{
+				// A failed query gives the paging back and says why.
+				m_ButtonLast.isEnabled = (m_CurrPage > 1);
+				m_ButtonNext.isEnabled = (m_CurrPage < m_MaxPage);
+				UIViewportManager.Instance.MessageBox(outData.GetUtfString(ParamKey.MESSAGE));
 			}
 		}
 	}    	

@@ -97,8 +97,8 @@ public class SocietyMemberPage : SocietyPageBase
 				int  page  = outData.GetInt("Page");
 				int  items = outData.GetInt("Items");
 				long count = outData.GetLong("Count");
-				// Example: count 85, items 40 gives 85 / 40 + 1 = 3 pages.
-				m_MaxPage = (int)(count / items + 1);
+				// Example: count 85, items 40 gives 84 / 40 + 1 = 3 pages, and count 80 gives 2.
+				m_MaxPage = (int)((count - 1) / items + 1);
 				
 				m_ButtonLast.isEnabled = (page > 1);
 				m_ButtonNext.isEnabled = (page < m_MaxPage);

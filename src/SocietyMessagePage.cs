@@ -112,8 +112,8 @@ public class SocietyMessagePage : SocietyPageBase
                 int page = outData.GetInt("Page");
                 int items = outData.GetInt("Items");
                 long count = outData.GetLong("Count");
-                // Example: count 13, items 6 gives 13 / 6 + 1 = 3 pages.
-                m_MaxPage = (int)(count / items + 1);
+                // Example: count 13, items 6 gives 12 / 6 + 1 = 3 pages, and count 12 gives 2.
+                m_MaxPage = (int)((count - 1) / items + 1);
 
                 m_ButtonLast.isEnabled = (page > 1);
                 m_ButtonNext.isEnabled = (page < m_MaxPage);

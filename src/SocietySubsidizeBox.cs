@@ -59,9 +59,9 @@ public class SocietySubsidizeBox : UIViewportItem
 	public void OnOK()
 	{
 		long  temp = 0;
-		// A typed amount replaces the stepped value. Non-numeric text leaves it unchanged and
-		// sends nothing.
-		if (long.TryParse(m_InputGold.value, out temp) == false)
+		// A typed amount replaces the stepped value. Non-numeric text or an amount below 1 leaves
+		// it unchanged and sends nothing.
+		if (long.TryParse(m_InputGold.value, out temp) == false || temp <= 0)
 			return;
 		m_CurrGoldValue = temp;
 		

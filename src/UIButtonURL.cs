@@ -17,7 +17,7 @@ public class UIButtonURL : MonoBehaviour
 		if (!base.enabled)
 			return;
 		
-		if (m_URL.Contains("http://"))
+		if (m_URL.Contains("://"))
 			Application.OpenURL(System.Uri.EscapeUriString(m_URL));
 		else
 			Application.OpenURL(System.Uri.EscapeUriString("http://"+m_URL));

@@ -16,7 +16,7 @@ public class UIButtonWebsiteSelf : MonoBehaviour
 		
 		string url=SmartFoxConnection.Instance.SystemInfo.GetUtfString("Website");
 		
-		if (url.Contains("http://"))
+		if (url.Contains("://"))
 			Application.OpenURL(System.Uri.EscapeUriString(url));
 		else
 			Application.OpenURL(System.Uri.EscapeUriString("http://"+url));

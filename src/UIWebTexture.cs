@@ -44,7 +44,7 @@ public class UIWebTexture : MonoBehaviour
 		if (m_Textures.ContainsKey(_url))
 		{
 			// A cache hit reports back synchronously, before LoadTexture returns.
-			_go.gameObject.AddComponent<UIWebTexture>().webTexture=m_Textures[_url];
+			webTexture=m_Textures[_url];
 			// The receiver method is optional; objects without OnLoadWebTextureFinished are simply
 			// skipped.
 			_go.SendMessage("OnLoadWebTextureFinished", m_Textures[_url], SendMessageOptions.DontRequireReceiver);
@@ -59,23 +59,26 @@ public class UIWebTexture : MonoBehaviour
 		
 		yield return www;
 		
-		// On failure nothing is cached and no message is sent.
-		if (www.texture!=null)
+		// On failure nothing is cached and no message is sent. Each read of www.texture makes a
+		// new texture, so it is read once.
+		Texture tex=string.IsNullOrEmpty(www.error)?www.texture:null;
+		if (tex!=null)
 		{
 			// Two overlapping loads of the same URL can both finish, so the later one overwrites
 			// the first.
 			if (m_Textures.ContainsKey(_url))
 			{
-				m_Textures[_url]=(Texture)www.texture;
+				m_Textures[_url]=tex;
 			}
 			else
 			{
-				m_Textures.Add(_url,(Texture)www.texture);
+				m_Textures.Add(_url,tex);
 			}
 			
-			_go.gameObject.AddComponent<UIWebTexture>().webTexture=m_Textures[_url];
+			webTexture=m_Textures[_url];
 			
-			_go.SendMessage("OnLoadWebTextureFinished",www.texture, SendMessageOptions.DontRequireReceiver);
+			_go.SendMessage("OnLoadWebTextureFinished",tex, SendMessageOptions.DontRequireReceiver);
 		}
+		www.Dispose();
 	}
 }

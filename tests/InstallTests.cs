@@ -21,6 +21,18 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UnresolvedHostSaysTheConnectionFailed ()
+		{
+			using (Harness game = new Harness ())
+			{
+				GameInstall install = Get<GameInstall> ("GameInstall");
+				install.m_IsLocal = false;
+				install.m_HostPC = "no-such-host.invalid";
+				Assert.True (game.WaitFor (() => Text ("LabelInfo") == "服务器连接失败..."), game.Show ());
+			}
+		}
+
+		[Fact]
 		public void NewerVersionStopsAtInstall ()
 		{
 			using (Harness game = new Harness (o => o.VersionCode = "1.0.0.1"))
@@ -37,13 +49,13 @@ namespace Tests
 		[Fact]
 		public void NewerVersionOffersTheUpdateOnWindows ()
 		{
-			using (Harness game = new Harness (o => o.VersionCode = "1.0.0.1"))
+			using (Harness game = new Harness (o => { o.VersionCode = "1.0.0.1"; o.VersionUrl = "https://127.0.0.1/download/"; }))
 			{
 				Application.platform = RuntimePlatform.WindowsPlayer;
 				Assert.True (game.WaitFor (() => Active ("MessageBox2/LabelInfo")), game.Show ());
 				Assert.Contains ("发现最新版本1.0.0.1,是否现在更新程序!", game.Show ("MessageBox2"));
 				game.Command ("click MessageBox2/ButtonOK");
-				Assert.Contains ("OpenURL: http://127.0.0.1/download/", game.Output);
+				Assert.Contains ("OpenURL: https://127.0.0.1/download/\n", game.Output);
 				Assert.True (Player.HasQuit);
 			}
 		}

@@ -188,14 +188,17 @@ namespace Tests
 		[Fact]
 		public void UrlButtonsOpenTheirAddresses ()
 		{
-			using (Harness h = new Harness ())
+			using (Harness h = new Harness (o => o.Website = "https://127.0.0.1/"))
 			{
 				string account = h.Register ();
 				h.Command ("click ButtonHome");
 				h.Command ("click ButtonWebsite");
 				h.Command ("click ButtonPay");
+				Get<UIButtonURL> ("ButtonHome").m_URL = "https://www.baidu.com";
+				h.Command ("click ButtonHome");
 				Assert.Contains ("OpenURL: http://www.baidu.com\n", h.Output);
-				Assert.Contains ("OpenURL: http://127.0.0.1/\n", h.Output);
+				Assert.Contains ("OpenURL: https://www.baidu.com\n", h.Output);
+				Assert.Contains ("OpenURL: https://127.0.0.1/\n", h.Output);
 				Assert.Contains ("OpenURL: http://127.0.0.1/pay/?q=" + account, h.Output);
 			}
 		}
@@ -240,8 +243,12 @@ namespace Tests
 			using (Harness h = new Harness ())
 			{
 				h.Register ();
-				h.Command ("key Escape");
+				// Held for several frames, Escape opens one box.
+				h.Command ("keydown Escape");
+				h.Command ("wait 0.3");
+				h.Command ("keyup Escape");
 				Assert.True (h.WaitFor (() => Active ("MessageBox2")), h.Show ());
+				Assert.Single (GameObject.FindObjectsOfType<MessageBox2> ());
 				h.Command ("click MessageBox2/ButtonCancel");
 				Assert.False (Player.HasQuit);
 				h.Command ("quit");

@@ -163,7 +163,14 @@ namespace Tests
 						HttpListenerContext c;
 						try { c = http.GetContext (); } catch (Exception) { return; }
 						Interlocked.Increment (ref served);
-						c.Response.OutputStream.Write (png, 0, png.Length);
+						if (c.Request.Url.AbsolutePath == "/missing.png")
+						{
+							c.Response.StatusCode = 404;
+						}
+						else
+						{
+							c.Response.OutputStream.Write (png, 0, png.Length);
+						}
 						c.Response.Close ();
 					}
 				});
@@ -173,12 +180,24 @@ namespace Tests
 				Assert.True (Player.WaitUntil (() => a.m_Texture != null));
 				Assert.Equal (3, a.m_Texture.width);
 				Assert.Equal (5, a.m_Texture.height);
+				// The loader on the object holds the texture it reported.
+				Assert.Same (a.m_Texture, Assert.Single (a.gameObject.GetComponents<UIWebTexture> ()).webTexture);
 
 				WebReceiver b = Ui.Node (null, "HeadB").AddComponent<WebReceiver> ();
 				UIWebTexture.LoadTexture (b.gameObject, url);
-				// From the cache: at once, with nothing more served.
-				Assert.Equal (url, b.m_Texture.name);
+				// From the cache: at once, the same texture, with nothing more served.
+				Assert.Same (a.m_Texture, b.m_Texture);
+				Assert.Same (b.m_Texture, Assert.Single (b.gameObject.GetComponents<UIWebTexture> ()).webTexture);
 				Assert.Equal (1, served);
+
+				// A failed download is neither reported nor cached.
+				string missing = "http://127.0.0.1:" + port + "/missing.png";
+				WebReceiver c = Ui.Node (null, "HeadC").AddComponent<WebReceiver> ();
+				UIWebTexture.LoadTexture (c.gameObject, missing);
+				Assert.False (Player.WaitUntil (() => c.m_Texture != null, 1));
+				UIWebTexture.LoadTexture (c.gameObject, missing);
+				Assert.Null (c.m_Texture);
+				Assert.True (Player.WaitUntil (() => served == 3));
 			}
 		}
 

@@ -81,7 +81,7 @@ namespace UnityEngine
 	}
 
 	// Downloads with HttpClient in the background; isDone once the answer (or the error) is in.
-	public partial class WWW
+	public partial class WWW : IDisposable
 	{
 		static readonly HttpClient s_Client = new HttpClient();
 		readonly Task m_Task;
@@ -105,15 +105,25 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		// Null when the download failed or is not a PNG/JPEG image; named after the URL.
-		public Texture2D texture
+		// Null or empty unless the download failed.
+		public string error
 		{
 			get
 			{
 				try { m_Task.Wait(); } catch (Exception) { }
-				var t = new Texture2D(2, 2) { name = m_Url };
-				return m_Error == null && t.LoadImage(m_Bytes) ? t : null;
+				return m_Error;
 			}
 		}
+		// A new texture each read, named after the URL; as in Unity, an 8x8 placeholder when the
+		// download failed or is not a PNG/JPEG image.
+		public Texture2D texture
+		{
+			get
+			{
+				var t = new Texture2D(2, 2) { name = m_Url };
+				return error == null && t.LoadImage(m_Bytes) ? t : new Texture2D(8, 8) { name = m_Url };
+			}
+		}
+		public void Dispose() { m_Bytes = null; }
 	}
 }

@@ -8,7 +8,7 @@ using static Tests.Harness;
 
 namespace Tests
 {
-	// The Main Menu's player jobs (issue 7), each through the example's scenes and the in-process server.
+	// The Main Menu's player jobs, each through the example's scenes and the in-process server.
 	public class LobbyTests
 	{
 		[Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Tests
 {
-	// The rules the jobs rest on (issue 10).
+	// The rules the jobs rest on.
 	public class RulesTests
 	{
 		// The bonus wheel stops on the nearest prize of the room's tier (高级房 is the tier of any other room),

@@ -5,7 +5,7 @@ using static Tests.Harness;
 
 namespace Tests
 {
-	// The guild jobs (issue 8), each through the example's scenes and the in-process server.
+	// The guild jobs, each through the example's scenes and the in-process server.
 	public class SocietyTests
 	{
 		// A guild with its captain.

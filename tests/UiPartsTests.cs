@@ -10,7 +10,7 @@ using static Tests.Harness;
 
 namespace Tests
 {
-	// The UI parts (issue 10): the Main Menu's own parts through the example's scene, the others built with its Ui builders.
+	// The UI parts: the Main Menu's own parts through the example's scene, the others built with its Ui builders.
 	public class UiPartsTests
 	{
 		// An empty running scene without server, for parts no scene of the example holds; Dispose resets the player.

@@ -70,7 +70,7 @@ public class AnimalPartyBetManager : NetworkListener
         {
             // A room user variable that reads 0 means the balance comes from the test gold field;
             // any other value means the real gold field.
-            int startGold = ((UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD)).GetIntValue();
+            int startGold = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD).GetIntValue();
             if (startGold == 0)
             {
                 return (long)SmartFoxConnection.Instance.SelfData.GetDouble(ParamKey.USER_GOLD_TEST);
@@ -239,7 +239,7 @@ public class AnimalPartyBetManager : NetworkListener
     {
         // Auto-repeat runs for 30 rounds in the test-gold room and 30000 rounds otherwise.
         // OnStartBet counts it down.
-        int a = ((UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD)).GetIntValue();
+        int a = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD).GetIntValue();
         if (a == 0)
         {
             m_CurrAutoBetLine = 30;
@@ -495,7 +495,7 @@ public class AnimalPartyBetManager : NetworkListener
     public void OnZXHRunningFinihsed(AnimalPartyCode.ZHX _zxh)
     {
         // The side-bet result maps straight to slots 12-14.
-        int index = (int)12 + (int)_zxh;
+        int index = 12 + (int)_zxh;
 
         m_BetButtonList[index].SetResultEffect();
 

@@ -142,7 +142,7 @@ public class AnimalPartyBigThreeRoot : MonoBehaviour
     {
         // Each animal has its own sound id, offset from the special-voice start id by the animal's
         // value.
-        GameAudioManager.Instance.PlaySpecial((int)AnimalPartyCode.Special_Voice_Start + (int)m_ObjectAnimal);
+        GameAudioManager.Instance.PlaySpecial(AnimalPartyCode.Special_Voice_Start + (int)m_ObjectAnimal);
     }
 
     void ShowAnimationFinished()

@@ -60,7 +60,7 @@ public class AnimalPartyCaiJin : MonoBehaviour
         {
             // The pool is read from a room variable, not from the response payload, and the double
             // value is truncated to a whole number.
-            long caiJin = (long)((UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.CAI_JIN)).GetDoubleValue();
+            long caiJin = (long)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.CAI_JIN).GetDoubleValue();
 
             m_MainScore.Score = caiJin;
             
@@ -97,7 +97,7 @@ public class AnimalPartyCaiJin : MonoBehaviour
             // The pool is refreshed only when the game moves to waiting, between rounds.
             if (state == AnimalPartyCode.STATE_WAITING)
             {
-                long caiJin = (long)((UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.CAI_JIN)).GetDoubleValue();
+                long caiJin = (long)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.CAI_JIN).GetDoubleValue();
 
                 m_MainScore.Score = caiJin;
             }

@@ -100,7 +100,7 @@ public class AnimalPartyPlayerInfo : NetworkListener
 
         // A room variable at or below zero means the test-coin balance is shown; otherwise the
         // real gold balance is shown.
-        UserVariable type_v = (UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD);
+        UserVariable type_v = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD);
         if (type_v.GetIntValue() <= 0)
         {
             m_LabelTitle2.text = "体验币";

@@ -70,7 +70,7 @@ public class AnimalPartyRunningBox : MonoBehaviour
         int goldLevel = 0;
         // The gold texture is chosen from the room's IS_USER_GOLD value: above 0 uses entry 1,
         // otherwise entry 0.
-        UserVariable uv = (UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD);
+        UserVariable uv = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD);
         goldLevel = uv.GetIntValue();
         if (goldLevel > 0)
         {

@@ -57,11 +57,11 @@ public class AnimalPartyRunningZXH : MonoBehaviour
         // animation.
         if (cmd == RequestCode.ANIMAL_PARTY_SYNC)
         {
-            Reset(((UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.POINT_ZHX)).GetIntValue());
+            Reset(SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.POINT_ZHX).GetIntValue());
         }
         if (cmd == RequestCode.GAME_COUNTDOWN)
         {
-            Reset(((UserVariable)SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.POINT_ZHX)).GetIntValue());
+            Reset(SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.POINT_ZHX).GetIntValue());
         }
 
         if (cmd == RequestCode.GAME_STATE_CHANGE)

@@ -82,9 +82,9 @@ public class MainMenuRoomList : NetworkListener
                         {
                             // Each bet variable is read as an int; a room without the variable
                             // would fail here.
-                            int nMin = ((UserVariable)_Room.GetVariable(AnimalPartyCode.ROOM_MIN_BET)).GetIntValue();
-                            int nMax = ((UserVariable)_Room.GetVariable(AnimalPartyCode.ROOM_MAX_BET)).GetIntValue();
-                            int nLimit = ((UserVariable)_Room.GetVariable(AnimalPartyCode.ROOM_LIMIT_GOLD)).GetIntValue();
+                            int nMin = _Room.GetVariable(AnimalPartyCode.ROOM_MIN_BET).GetIntValue();
+                            int nMax = _Room.GetVariable(AnimalPartyCode.ROOM_MAX_BET).GetIntValue();
+                            int nLimit = _Room.GetVariable(AnimalPartyCode.ROOM_LIMIT_GOLD).GetIntValue();
                             _Item.SetInfo(nMin, nMax, nLimit);
                         }
                     }

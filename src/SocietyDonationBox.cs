@@ -61,7 +61,7 @@ public class SocietyDonationBox : UIViewportItem
             ISFSObject _SelfData = SmartFoxConnection.Instance.SelfData;
             long _CanDown = (long)_SelfData.GetDouble("CanDown");
             // Below the minimum it wraps to the rounded maximum.
-            m_CurrGoldValue = (long)Mathf.Max(10000, _CanDown / 10000 * 10000); ;
+            m_CurrGoldValue = (long)Mathf.Max(10000, _CanDown / 10000 * 10000);
         }        
         m_InputGold.value = m_CurrGoldValue.ToString();
     }

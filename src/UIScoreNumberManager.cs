@@ -16,7 +16,7 @@ public class UIScoreNumberManager : MonoBehaviour
         get
         {
             if (m_Singleton == null)
-                m_Singleton = new GameObject("UI Score Number Manager").AddComponent<UIScoreNumberManager>() as UIScoreNumberManager;
+                m_Singleton = new GameObject("UI Score Number Manager").AddComponent<UIScoreNumberManager>();
 
             return m_Singleton;
         }

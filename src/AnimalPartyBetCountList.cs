@@ -28,10 +28,10 @@ public class AnimalPartyBetCountList : MonoBehaviour
 	void Start()
 	{
 		// Four rows per column: item 5 sits in column 1, row 1, at (83, -60).
-		for(int row = 0; row < 12; row++)
+		for(int i = 0; i < 12; i++)
 		{
-			float px = (row / 4) * 83.0f;
-			float py = ((row %4)  * -60.0f);
+			float px = (i / 4) * 83.0f;
+			float py = ((i %4)  * -60.0f);
 			GameObject obj = MyHelpTools.AddChild(m_StatisticsRoot, m_StatisticsPrefab);
 			obj.transform.localPosition = new Vector3(px, py, 0.0f);
 			AnimalPartyBetCountItem item = obj.GetComponent<AnimalPartyBetCountItem>();

@@ -70,8 +70,8 @@ public class AnimalPartyBetManager : NetworkListener
         {
             // A room user variable that reads 0 means the balance comes from the test gold field;
             // any other value means the real gold field.
-            int startGold = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD).GetIntValue();
-            if (startGold == 0)
+            int isUseGold = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD).GetIntValue();
+            if (isUseGold == 0)
             {
                 return (long)SmartFoxConnection.Instance.SelfData.GetDouble(ParamKey.USER_GOLD_TEST);
             }
@@ -239,8 +239,8 @@ public class AnimalPartyBetManager : NetworkListener
     {
         // Auto-repeat runs for 30 rounds in the test-gold room and 30000 rounds otherwise.
         // OnStartBet counts it down.
-        int a = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD).GetIntValue();
-        if (a == 0)
+        int isUseGold = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD).GetIntValue();
+        if (isUseGold == 0)
         {
             m_CurrAutoBetLine = 30;
         }

@@ -19,9 +19,9 @@ public class AnimalPartyBigFourRoot : MonoBehaviour
     /// The colour is applied after 0.1 s, so a later call within that window replaces the pending
     /// colour.
     /// </summary>
-    public void SetObjectColor(AnimalPartyCode.Color _curr_ani)
+    public void SetObjectColor(AnimalPartyCode.Color _curr_color)
     {
-        m_ObjectColor = _curr_ani;
+        m_ObjectColor = _curr_color;
 
         Invoke("SetEndedColor", 0.1f);
     }
@@ -34,9 +34,9 @@ public class AnimalPartyBigFourRoot : MonoBehaviour
     /// <summary>
     /// Any colour without its own case tints the cup blue.
     /// </summary>
-    public void SetCupColor(AnimalPartyCode.Color _ani)
+    public void SetCupColor(AnimalPartyCode.Color _color)
     {
-        switch (_ani)
+        switch (_color)
         {
             case AnimalPartyCode.Color.Red:
                 TweenColorMat.Begin(m_CupRender.gameObject, 0.1f, Color.red, m_CupRender.materials[0]);

@@ -363,8 +363,8 @@ public class AnimalPartyClearingManager : NetworkListener
 
     void AddClearingResult(AnimalPartyCode.Animal _ani, AnimalPartyCode.Color _col, int _odds)
     {
-        // Yellow=0, Green=1, Red=2 gives index = colour * 4 + animal, for example colour 2 with
-        // animal 3 gives index 11. An out-of-range value throws on the arrays.
+        // index = colour * 4 + animal, for example colour 2 with animal 3 gives index 11. An
+        // out-of-range value throws on the arrays.
         int index = (int)_col * 4 + (int)_ani;
         GameObject animal_item = MyHelpTools.AddChild(m_ItemRoot, m_ItemPrefab);
         AnimalPartyClearingItem item_controller = animal_item.GetComponent<AnimalPartyClearingItem>();

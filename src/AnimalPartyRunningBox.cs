@@ -67,12 +67,12 @@ public class AnimalPartyRunningBox : MonoBehaviour
             m_RunningTexture.mainTexture = m_Textures[3];
         }
 
-        int goldLevel = 0;
+        int isUseGold = 0;
         // The gold texture is chosen from the room's IS_USER_GOLD value: above 0 uses entry 1,
         // otherwise entry 0.
         UserVariable uv = SmartFoxConnection.Instance.GetLastJoinRoom().GetVariable(AnimalPartyCode.IS_USER_GOLD);
-        goldLevel = uv.GetIntValue();
-        if (goldLevel > 0)
+        isUseGold = uv.GetIntValue();
+        if (isUseGold > 0)
         {
             m_GoldTexutre.mainTexture = m_TexutresGold[1];
         }

@@ -465,16 +465,16 @@ public class AnimalPartySceneManager : NetworkListener
     /// </summary>
     public int CountColorIndex()
     {
-        int _anim_z = (int)m_PointRoot.localRotation.eulerAngles.y;
+        int _angle_y = (int)m_PointRoot.localRotation.eulerAngles.y;
         // The +270 and the 360- undo the quarter-turn offset and the reversed direction of the
         // pointer ring.
-        return ((360 - (_anim_z + 270) % 360) / 15) % m_ColorList.Count;
+        return ((360 - (_angle_y + 270) % 360) / 15) % m_ColorList.Count;
     }
 
     private int CountAnimalIndex()
     {
-        int _anim_z = (int)m_AnimalRoot.localRotation.eulerAngles.y;
-        return (_anim_z % 360) / 15 % m_AnimalList.Count;
+        int _angle_y = (int)m_AnimalRoot.localRotation.eulerAngles.y;
+        return (_angle_y % 360) / 15 % m_AnimalList.Count;
     }
 
     /// <summary>

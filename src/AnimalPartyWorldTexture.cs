@@ -40,8 +40,8 @@ public class AnimalPartyWorldTexture : MonoBehaviour
 		ISFSObject responseParams = (Sfs2X.Entities.Data.ISFSObject)evt.Params [ParamKey.PARAMS];
 		
 		if (cmd == RequestCode.ANIMAL_PARTY_SYNC) {
-			string m_GameState = responseParams.GetUtfString (ParamKey.GAME_STATE);
-			if (m_GameState == AnimalPartyCode.STATE_BET) {
+			string gameState = responseParams.GetUtfString (ParamKey.GAME_STATE);
+			if (gameState == AnimalPartyCode.STATE_BET) {
 				TweenAlpha tween = TweenAlpha.Begin (m_TexturePleaseBet.gameObject,5, 0.0f);
 				tween.method =  UITweener.Method.EaseInOut ;
 				tween.from =  1.0f;
@@ -76,24 +76,24 @@ public class AnimalPartyWorldTexture : MonoBehaviour
 		}
 		
 		if (cmd == RequestCode.GAME_STATE_CHANGE) {
-			string m_GameState = responseParams.GetUtfString (ParamKey.GAME_STATE);
+			string gameState = responseParams.GetUtfString (ParamKey.GAME_STATE);
 		
-			if (m_GameState == AnimalPartyCode.STATE_WAITING) {
+			if (gameState == AnimalPartyCode.STATE_WAITING) {
 				
 				TweenAlpha.Begin (m_TextureGameWaiting.gameObject, 1.0f, 0.0f);
 				
 			}
-			if (m_GameState == AnimalPartyCode.STATE_ODD) {
+			if (gameState == AnimalPartyCode.STATE_ODD) {
 			}
-			if (m_GameState == AnimalPartyCode.STATE_BET) {
+			if (gameState == AnimalPartyCode.STATE_BET) {
 				TweenAlpha tween = TweenAlpha.Begin (m_TexturePleaseBet.gameObject,5, 0.0f);
 				tween.method =  UITweener.Method.EaseInOut ;
 				tween.from =  1.0f;
 				
 			}
-			if (m_GameState == AnimalPartyCode.STATE_RESULT) {
+			if (gameState == AnimalPartyCode.STATE_RESULT) {
 			}
-			if (m_GameState == AnimalPartyCode.STATE_CLEARING) {
+			if (gameState == AnimalPartyCode.STATE_CLEARING) {
 			}
 		}
 

@@ -99,7 +99,7 @@ public class AnimalPartyCode
     public static string VIRTUAL_BET_LION = "VirtulBetLion";
     public static string VIRTUAL_BET_PANDA = "VirtulBetPanda";
     public static string VIRTUAL_BET_MONKEY = "VirtulBetMonkey";
-    public static string VIRTUAL_BET_RIBBIT = "VirtulBetRabbit";
+    public static string VIRTUAL_BET_RABBIT = "VirtulBetRabbit";
     public static string VIRTUAL_USER_RUN_BOX = "VirtualUserRunBox";
 
     public static string RESULT_ID = "ID";

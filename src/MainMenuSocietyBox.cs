@@ -24,9 +24,9 @@ public class MainMenuSocietyBox : UIViewportItem
         // Resets the shared record on each open, so child boxes never see a stale guild before the
         // list arrives.
         SelfSociety = SFSObject.NewInstance();
-        string utfstr = SmartFoxConnection.Instance.SelfData.GetUtfString(ParamKey.USER_SOCIETY);
+        string societyName = SmartFoxConnection.Instance.SelfData.GetUtfString(ParamKey.USER_SOCIETY);
         // Players with no guild ("无") get no page toggles.
-        if (utfstr == "无")
+        if (societyName == "无")
         {
             m_Toggles[0].gameObject.SetActive(false);
             m_Toggles[1].gameObject.SetActive(false);
@@ -92,16 +92,16 @@ public class MainMenuSocietyBox : UIViewportItem
             ISFSObject objOut = (ISFSObject)evt.Params[ParamKey.PARAMS];
             if (objOut.GetBool(ParamKey.SUCCESS) == true)
             {
-                ISFSArray leader = objOut.GetSFSArray("SocietyArray");
-                string groupname = SmartFoxConnection.Instance.SelfData.GetUtfString(ParamKey.USER_SOCIETY);
-                for (int i = 0; i < leader.Size(); i++)
+                ISFSArray societyArray = objOut.GetSFSArray("SocietyArray");
+                string societyName = SmartFoxConnection.Instance.SelfData.GetUtfString(ParamKey.USER_SOCIETY);
+                for (int i = 0; i < societyArray.Size(); i++)
                 {
-                    ISFSObject ts = leader.GetSFSObject(i);
+                    ISFSObject society = societyArray.GetSFSObject(i);
                     // The player's guild is found by exact name match; if no entry matches, no
                     // page opens. Only the first match opens it: the list page's replies come here too.
-                    if (ts.GetUtfString("Name") == groupname && SelfSociety.Size() == 0)
+                    if (society.GetUtfString("Name") == societyName && SelfSociety.Size() == 0)
                     {
-                        SelfSociety = ts;
+                        SelfSociety = society;
                         OnSelectPage(0);
                     }
                 }

@@ -39,10 +39,7 @@ public class ParamKey {
 		/// </summary>
 		public static string SQL_RESULT = "result"; //SQL查询结果(ISFSArray)
 		public static string SQL_MARK = "mark"; //SQL执行成功后影响的行数或表示查询成功(int)
-		/// <summary>
-		/// The wire value is "OrderNumber"; the field name differs from it.
-		/// </summary>
-		public static string ORDEER_NUMBER="OrderNumber";//定单号
+		public static string ORDER_NUMBER="OrderNumber";//定单号
 		public static string TRANSACTION_DATA="TransactionData";//交易数据
 		public static string CHAT_AREA = "ChatArea"; //聊天区域(int)
 		public static string CHAT_SENDER = "ChatSender"; //聊天发送者(string)

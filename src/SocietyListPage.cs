@@ -99,14 +99,14 @@ public class SocietyListPage : SocietyPageBase
 				ISFSArray  societyArray = outData.GetSFSArray("SocietyArray");
 				for (int i = 0; i < societyArray.Size(); ++i)
 				{
-					ISFSObject  socByte = societyArray.GetSFSObject(i);
+					ISFSObject  societyData = societyArray.GetSFSObject(i);
 
 					GameObject  obj = MyHelpTools.AddChild(m_Root, m_PrefabItem);
 					// Four columns 192 apart, with rows 95 lower each. Index 5 is placed at (192,
 					// -95).
 					obj.transform.localPosition = new Vector3(i%4 * 192, i/4 * -95, 0);
 					SocietyItem  item = obj.GetComponent<SocietyItem>();
-					item.SetData(socByte);
+					item.SetData(societyData);
 					m_SocietyList.Add(item);
 				}
 			}

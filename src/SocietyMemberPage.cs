@@ -107,13 +107,13 @@ public class SocietyMemberPage : SocietyPageBase
 				ISFSArray  membersArray = outData.GetSFSArray("Members");
 				for (int i = 0; i < membersArray.Size(); ++i)
 				{
-					ISFSObject  memberByte = membersArray.GetSFSObject(i);
+					ISFSObject  memberData = membersArray.GetSFSObject(i);
 					
 					GameObject  obj = MyHelpTools.AddChild(m_Root, m_PrefabItem);
 					// Five columns 153 apart, rows 47 apart. Index 7 is placed at (306, -47).
 					obj.transform.localPosition = new Vector3(i%5 * 153, i/5 * -47, 0);
 					SocietyMemberItem  item = obj.GetComponent<SocietyMemberItem>();
-					item.SetData(memberByte);
+					item.SetData(memberData);
 					m_MembersList.Add(item);
 				}
 			}

@@ -122,13 +122,13 @@ public class SocietyMessagePage : SocietyPageBase
                 ISFSArray messageArray = outData.GetSFSArray("Messages");
                 for (int i = 0; i < messageArray.Size(); ++i)
                 {
-                    ISFSObject messageByte = messageArray.GetSFSObject(i);
+                    ISFSObject messageData = messageArray.GetSFSObject(i);
 
                     GameObject obj = MyHelpTools.AddChild(m_Root, m_PrefabItem);
                     // One column, rows 56 apart. Index 3 is placed at y = -168.
                     obj.transform.localPosition = new Vector3(0, i % 6 * -56, 0);
                     SocietyMessageItem item = obj.GetComponent<SocietyMessageItem>();
-                    item.SetData(this, messageByte);
+                    item.SetData(this, messageData);
                     m_MessageList.Add(item);
                 }
                 // With an empty page the detail panel is cleared, so an earlier message is not

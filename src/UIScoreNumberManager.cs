@@ -142,8 +142,8 @@ public class UIScoreNumberManager : MonoBehaviour
 		
 		if (m_ObjectList.ContainsKey(_go.name))
 		{
-			List<GameObject> game=m_ObjectList[_go.name];
-			if (game.IndexOf(_go)>=0)
+			List<GameObject> GOList=m_ObjectList[_go.name];
+			if (GOList.IndexOf(_go)>=0)
 			{
 				_go.SetActive(false);
 			}

@@ -152,9 +152,9 @@ public class AnimalPartyAnimalItem : MonoBehaviour
 	}
 	private void PlayerAnimalSound()
 	{
-		// Animal sounds start at special slot 26, so Lion through Rabbit use consecutive slots in
+		// Animal sounds start at Special_Voice_Start, so Lion through Rabbit use consecutive slots in
 		// enum order.
-		GameAudioManager.Instance.PlaySpecial(26+(int)m_Type);
+		GameAudioManager.Instance.PlaySpecial(AnimalPartyCode.Special_Voice_Start+(int)m_Type);
 	}
 	private void StartToCenter()
 	{
